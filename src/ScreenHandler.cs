@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour.
+/// </summary>
+public class ScreenHandler : MonoBehaviour {
+	
+	private void Start () {
+
+	}
+	
+	private void Update () {
+	
+	}
+}
