@@ -87,7 +87,7 @@ public class NotificationHandling : MonoBehaviour
      * *********/
 
     public void                 NotificationCall(List<NotificationElem> list, int boxWidth, int boxHeight,
-        int notificationType, toExecuteIfYes func = null)
+        int notificationType = 0, toExecuteIfYes func = null)
     {
         screen = false;
         switch (notificationType)
