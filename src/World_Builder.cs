@@ -363,6 +363,8 @@ public class LevelPack {
 	public LevelContent LoadLevelByName(string name) {
 		foreach (LevelContent value in levels) {
 			if (value.getLevelName() == name) {
+				// Counted as a pick, or the no-repeat cycle never resets once the rest are used.
+				if (!value.hadBeenLoadedOnce()) loadedCount++;
 				return value;
 			}
 		}

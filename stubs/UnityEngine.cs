@@ -45,9 +45,10 @@ namespace UnityEngine
 			t.position = position; t.rotation = rotation;
 			return o;
 		}
-		public static T FindObjectOfType<T>() where T : Object
+		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
+		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			return Engine.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+			return Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().Where(c => !c.destroyed).ToArray();
 		}
 	}
 
@@ -409,6 +410,21 @@ namespace UnityEngine
 
 		internal static void LoadScene(int index) { sceneToLoad = index; }
 
+		/// <summary>
+		/// Builds a scene as Unity loads one: the objects and their fields first, then Awake and
+		/// OnEnable on every active object, in the order they were made.
+		/// </summary>
+		public static void Load(Action build)
+		{
+			int first = objects.Count;
+			cloning = true;
+			try { build(); }
+			finally { cloning = false; }
+			foreach (GameObject g in objects.Skip(first).ToList())
+				if (!g.destroyed && !g.isAsset && g.activeInHierarchy)
+					foreach (Component c in g.components.ToList()) if (!c.destroyed) Wake(c);
+		}
+
 		internal static object Call(MonoBehaviour m, string name, object arg, bool startRoutine = true)
 		{
 			MethodInfo mi = Method(m.GetType(), name);
@@ -598,6 +614,12 @@ namespace UnityEngine
 		static object Remap(object v, Dictionary<object, object> map)
 		{
 			if (v is Object o && map.TryGetValue(o, out object c)) return c;
+			if (v is Events.UnityEvent ev)
+			{
+				Events.UnityEvent n = (Events.UnityEvent)Activator.CreateInstance(v.GetType());
+				foreach (var p in ev.persistent) n.persistent.Add(new KeyValuePair<Object, string>((Object)Remap(p.Key, map), p.Value));
+				return n;
+			}
 			if (v is Array a)
 			{
 				Array n = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
@@ -904,6 +926,16 @@ namespace UnityEngine
 		static object Value(Type type, string s, GameObject root)
 		{
 			if (s.StartsWith("res:")) return Resources.Load(s.Substring(4), type);
+			if (s.StartsWith("call:"))
+			{
+				// call:Child/Path:Script.Method wires a prefab's button to a script's method.
+				string[] p = s.Substring(5).Split(':');
+				string[] m = p[1].Split('.');
+				GameObject t = p[0].Length == 0 ? root : root.transform.Find(p[0].Replace('_', ' ')).gameObject;
+				Events.UnityEvent ev = (Events.UnityEvent)Activator.CreateInstance(type);
+				ev.persistent.Add(new KeyValuePair<Object, string>(t.GetComponent(FindType(m[0])), m[1]));
+				return ev;
+			}
 			if (s.StartsWith("ref:"))
 			{
 				GameObject o = s == "ref:" ? root : root.transform.Find(s.Substring(4).Replace('_', ' ')).gameObject;

@@ -1,0 +1,255 @@
+// The host's part of the scenes: builds scene 0 (the intro) and scene 1 (the game) with the
+// objects, names, tags and inspector fields the scripts look up, as the Unity scenes would.
+// Shared by the example and the tests.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scene
+{
+	public const int CharacterCount = 100;
+	public static readonly string[] Worlds = { "Himalaya", "Castlemania", "Bamboo Forest", "Deep Ocean", "From Russia With Love", "Old Temple", "Candy And Sugar", "Gold Rush", "Halloween" };
+
+	/// <summary>Hooks the builder to SceneManager.LoadScene and builds the scene asked for.</summary>
+	public static void Start(int index)
+	{
+		Engine.BuildScene = Build;
+		Build(index);
+	}
+
+	public static void Build(int index)
+	{
+		Engine.Load(() => { if (index == 0) Intro(); else Game(); });
+	}
+
+	public static GameObject Obj(string name, GameObject parent = null, string tag = null, bool active = true)
+	{
+		GameObject g = new GameObject(name);
+		if (tag != null) g.tag = tag;
+		if (parent != null) g.transform.SetParent(parent.transform, false);
+		g.SetActive(active);
+		return g;
+	}
+
+	static Text Label(string name, GameObject parent, string text = "")
+	{
+		Text t = Obj(name, parent).AddComponent<Text>();
+		t.text = text;
+		return t;
+	}
+
+	static PanelHandling Panel(string name, GameObject parent, bool open)
+	{
+		GameObject g = Obj(name, parent);
+		Obj(name + "Content", g);
+		PanelHandling p = g.AddComponent<PanelHandling>();
+		p.isActive = open;
+		return p;
+	}
+
+	static void Intro()
+	{
+		GameObject canvas = Obj("IntroCanvas");
+		canvas.AddComponent<Canvas>();
+		Obj("Logo", canvas, "LogoCB").AddComponent<Image>();
+		Obj("Background", canvas, "background").AddComponent<Image>();
+		GameObject filter = Obj("Filter", canvas);
+		Image filterImage = filter.AddComponent<Image>();
+		filterImage.color = new Color(0, 0, 0, 0);
+		filter.AddComponent<Animator>();
+		Label("TitleText", filter, "Upper Floor").gameObject.SetActive(false);
+		FilterBehaviour fb = filter.AddComponent<FilterBehaviour>();
+		fb.filter = filterImage;
+		fb.title = Obj("Title", canvas);
+		GameObject intro = Obj("Intro");
+		intro.AddComponent<introHandler>().script = fb;
+		intro.AddComponent<IntroductionScreen>();
+		intro.AddComponent<VideoHandler>();
+	}
+
+	static void Game()
+	{
+		GameObject data = Obj("DATA", null, "DATA");
+		GameData gameData = data.AddComponent<GameData>();
+		GameObject iap = Obj("IAP", null, "IAP");
+		IAPManager iapManager = iap.AddComponent<IAPManager>();
+		iapManager.data = gameData;
+		gameData.IAPHandling = iapManager;
+
+		// The character selection block holds the per-character tables.
+		GameObject charaselect = Obj("CharaSelect", null, "charaselect");
+		GameObject block = Obj("CharaSelectBlock", charaselect);
+		GameObject charaCanvas = Obj("CharacterSelectionCanvas", block, null, false);
+		Change_Character_Image infos = charaCanvas.AddComponent<Change_Character_Image>();
+		infos.Number_Of_Characters = CharacterCount;
+		infos.loaded_sprites = new Sprite[CharacterCount];
+		infos.Characters_ID = new int[CharacterCount];
+		infos.Characters_Name = new string[CharacterCount];
+		infos.Characters_Info = new string[CharacterCount];
+		infos.Characters_Info2 = new string[CharacterCount];
+		infos.Price = new int[CharacterCount];
+		infos.World = new string[105];
+		infos.fond_monde = new Sprite[Worlds.Length];
+		for (int i = 0; i < infos.World.Length; i++) infos.World[i] = Worlds[i % Worlds.Length];
+		for (int i = 0; i < CharacterCount; i++)
+		{
+			infos.Characters_Name[i] = "Character " + i;
+			infos.Characters_Info[i] = "";
+			infos.Characters_Info2[i] = "";
+		}
+		infos.Window = charaselect.AddComponent<PanelHandling>();
+
+		GameObject hero = Obj("HeroTemplate", null, "Player");
+		hero.layer = 9;
+		hero.transform.position = new Vector3(0, 0.5f, 0);
+		Obj("hero1", hero).AddComponent<SpriteRenderer>();
+		GameObject wheel = Obj("Wheel", hero);
+		wheel.AddComponent<Wheel>().SpinSpeed = 10;
+		Obj("wheel R", wheel).AddComponent<SpriteRenderer>();
+		Obj("wheel L", wheel).AddComponent<SpriteRenderer>();
+		GameObject magnet = Obj("MagnetParticles", hero, null, false);
+		magnet.AddComponent<ParticleSystem>();
+		hero.AddComponent<Rigidbody2D>();
+		hero.AddComponent<BoxCollider2D>();
+		hero.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("SFX/sons_mort");
+		hero.AddComponent<Animator>();
+		HeroBehaviour heroScript = hero.AddComponent<HeroBehaviour>();
+		heroScript.Heros_Speed = 0.05f;
+		heroScript.magnetParticles = magnet;
+		GameObject tp = Obj("TpParticles");
+		tp.AddComponent<ParticleSystem>();
+		tp.transform.position = new Vector3(0, -100, 0);
+		heroScript.Tp_Particls = tp;
+		heroScript.Infos_Handler = infos;
+		GameObject firstMes = Obj("FirstMesHint", null, "FirstMes", false);
+		Obj("FirstMes", firstMes).AddComponent<Animator>();
+		heroScript.FirstMes = firstMes;
+
+		GameObject notifPanel = Obj("NotifPanel", null, "NotifPanel");
+		notifPanel.AddComponent<RectTransform>();
+		GameObject notifBlock = Obj("NotifBlock", notifPanel);
+		notifBlock.AddComponent<RectTransform>();
+		GameObject notifFilter = Obj("NotifFilter", notifPanel, null, false);
+		notifFilter.AddComponent<Image>();
+		NotificationHandling notif = notifPanel.AddComponent<NotificationHandling>();
+		notif.notifBlock = notifBlock;
+		notif.notifFilter = notifFilter;
+
+		GameObject generator = Obj("PrefabGenerator", null, "levelgenerator");
+		generator.AddComponent<LevelMaker>();
+
+		GameObject cam = Obj("MainCamera", null, "MainCamera");
+		cam.transform.position = new Vector3(0, 1, -10);
+		cam.AddComponent<Camera>();
+		cam.AddComponent<BoxCollider2D>().isTrigger = true;
+		cam.AddComponent<CameraBehaviour>();
+
+		Obj("Screenshot", null, "screenshot").AddComponent<SharePicture>();
+
+		GameObject gui = Obj("GUI", null, "GUI");
+		gui.AddComponent<Canvas>();
+		((RectTransform)gui.transform).sizeDelta = new Vector2(1080, 1920);
+		gui.AddComponent<GUIInfoDisplayer>().canvas = gui.GetComponent<Canvas>();
+		Label("Score", gui).gameObject.AddComponent<Score>();
+		Label("TopScore", gui, "Best ").gameObject.AddComponent<TopScore>();
+		Label("Coins", gui).gameObject.AddComponent<CoinBoard>();
+		GameObject hearts = Obj("Hearts", gui);
+		hearts.AddComponent<HeartGUIHandling>().heartEmpty = Obj("HeartEmpty", gui, null, false);
+
+		GameObject layout = Obj("IGLayoutCanvas");
+		layout.AddComponent<Canvas>();
+		GameObject titlePanel = Obj("TitlePanel", layout);
+		GameObject titleBlock = Obj("TitleBlock", titlePanel);
+		titleBlock.AddComponent<Animator>();
+		TitleHandling title = titleBlock.AddComponent<TitleHandling>();
+		title.title = Obj("Title", titleBlock);
+		GameObject titleFilter = Obj("TitleFilter", layout);
+		titleFilter.AddComponent<Image>().color = new Color(1, 1, 1, 0);
+		titleFilter.AddComponent<Animator>();
+		title.filter = titleFilter;
+		title.tmp = Obj("FlecheTuto", layout, null, false);
+
+		PanelHandling mainMenu = Panel("MainMenu", layout, true);
+		PanelHandling preGame = Panel("PreGame", layout, true);
+		PanelHandling inGame = Panel("IGButtons", layout, false);
+		PanelHandling pause = Panel("PausePanel", layout, false);
+		PanelHandling shop = Panel("ShopPanel", layout, false);
+		PanelHandling settings = Panel("SettingsPanel", layout, false);
+		settings.gameObject.tag = "settings";
+
+		// The rocket row: the main button and the two others it opens.
+		GameObject row = Obj("RocketRow", layout);
+		Rocket_Buttons rocket = RocketButton<Rocket_Buttons>("RocketButton", row, true, notif);
+		rocket.ShopPanel = shop.transform.GetChild(0).gameObject;
+		rocket.CharPanel = infos.Window.transform.GetChild(0).gameObject;
+		rocket.SettPanel = settings.transform.GetChild(0).gameObject;
+		rocket.button_default = Obj("Default", rocket.gameObject, null, false);
+		rocket.speed = 0.05f;
+		Other_Rocket_Buttons second = RocketButton<Other_Rocket_Buttons>("Rocket2", row, false, notif);
+		Other_Rocket_Buttons third = RocketButton<Other_Rocket_Buttons>("Rocket3", row, false, notif);
+		GameObject[] buttons = { rocket.gameObject, second.gameObject, third.gameObject };
+		rocket.Buttons = buttons;
+		foreach (var (other, value) in new[] { (second, 1), (third, 2) })
+		{
+			other.value = value;
+			other.palier = new[] { 400, 800 };
+			other.price = new[] { 2500, 5000 };
+			other.Buttons = buttons;
+			other.Buttons_script = new[] { second, third };
+			other.Button_script = rocket;
+			other.speed = 0.05f;
+			other.back_speed = 4;
+		}
+
+		GameObject activate = Obj("ActivateButton", layout);
+		JumpButton jump = activate.AddComponent<JumpButton>();
+		jump.IGUserInterface = inGame.gameObject;
+		jump.MainMenuInterface = mainMenu.gameObject;
+		jump.PreIGUInterface = preGame.gameObject;
+		jump.TitleInterface = title;
+		jump.pausePanel = pause;
+		jump.IGButton = inGame;
+		jump.rocket = second;
+		jump.button_rocket = rocket;
+
+		PanelHandling gameOverPanel = Panel("GameOverPanel", layout, false);
+		GameObject gameOver = Obj("GameOver", layout);
+		gameOver.AddComponent<Animator>();
+		GameOverBehaviour over = gameOver.AddComponent<GameOverBehaviour>();
+		over.heroTemplate = hero;
+		over.panel = gameOverPanel;
+		over.titleInterface = title;
+		over.notif = notif;
+		GameObject content = gameOverPanel.transform.GetChild(0).gameObject;
+		GameObject heartRetry = Obj("HeartRetry", content);
+		heartRetry.AddComponent<Button>();
+		heartRetry.AddComponent<AudioSource>();
+		heartRetry.AddComponent<GameOverHeartButton>();
+		Button retry = Obj("Retry", content).AddComponent<Button>();
+		retry.onClick.AddListener(over.Retry);
+	}
+
+	static T RocketButton<T>(string name, GameObject row, bool active, NotificationHandling notif) where T : MonoBehaviour
+	{
+		GameObject g = Obj(name, row, null, active);
+		g.AddComponent<AudioSource>();
+		GameObject image = Obj("Image", g);
+		SpriteRenderer sprite = image.AddComponent<SpriteRenderer>();
+		sprite.material = new Material { name = "Sprites-Default" };
+		GameObject textsHolder = Obj("Texts", g);
+		Set_Text_Alpha texts = textsHolder.AddComponent<Set_Text_Alpha>();
+		texts.speed = 5;
+		texts.childs = Enumerable.Range(0, 4).Select(i => Label("Text" + i, textsHolder)).ToArray();
+		texts.piece = Obj("Piece", textsHolder).AddComponent<SpriteRenderer>();
+		T script = g.AddComponent<T>();
+		dynamic d = script;
+		d.ButtonImage = sprite;
+		d.texts = texts;
+		d.notif = notif;
+		d.price_text = texts.childs[0];
+		d.palier_text = texts.childs[1];
+		d.click = Obj("Click", g, null, false);
+		return script;
+	}
+}
