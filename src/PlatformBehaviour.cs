@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Platform meant to turn collision off for objects inside its trigger and back on when they leave.
+/// Platform that turns collision off for objects inside its trigger and back on when they leave.
 /// </summary>
 public class PlatformBehaviour : MonoBehaviour 
 {
@@ -14,12 +14,12 @@ public class PlatformBehaviour : MonoBehaviour
     {		
 	}
     
-    void onTriggerEnter2D(Collider2D obj)
+    void OnTriggerEnter2D(Collider2D obj)
     {
         Physics2D.IgnoreCollision(GetComponent<Collider2D>(), obj);
     }
 
-    void onTriggerExit2D(Collider2D obj)
+    void OnTriggerExit2D(Collider2D obj)
     {
         Physics2D.IgnoreCollision(GetComponent<Collider2D>(), obj, false);
     }

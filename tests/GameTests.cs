@@ -49,6 +49,21 @@ public class ResourceTests
 	}
 
 	[Fact]
+	public void EveryPrefabLoadsAndItsScriptsRunInALevel()
+	{
+		StartTests.GameScene();
+		foreach (string file in System.IO.Directory.GetFiles(Resources.Root, "*.prefab", System.IO.SearchOption.AllDirectories))
+		{
+			string path = System.IO.Path.GetRelativePath(Resources.Root, file).Replace(".prefab", "");
+			GameObject level = Object.Instantiate(Resources.Load<GameObject>("Prefabs/levelTemplate"));
+			GameObject content = new GameObject("Content");
+			content.transform.parent = level.transform;
+			Object.Instantiate(Resources.Load<GameObject>(path)).transform.parent = content.transform;
+			Host.Frames(3);
+		}
+	}
+
+	[Fact]
 	public void PrefabGeneratorBuildsFromLevelpath()
 	{
 		HeroBehaviour hero = StartTests.GameScene();
@@ -175,5 +190,21 @@ public class ProjectTypeTests
 		Assert.Equal(30, Social.reported.Values.Single());
 		picture.ShareScreenshot();
 		Assert.Contains("POST me/photos 1 field(s)", Facebook.Unity.FB.calls);
+	}
+}
+
+[Collection("engine")]
+public class LevelElementTests
+{
+	[Fact]
+	public void APlatformLetsWhatIsInItsTriggerThroughUntilItLeaves()
+	{
+		HeroBehaviour hero = StartTests.GameScene();
+		GameObject platform = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Platform"));
+		Collider2D floor = platform.GetComponent<Collider2D>(), body = hero.GetComponent<Collider2D>();
+		platform.SendMessage("OnTriggerEnter2D", body);
+		Assert.True(Physics2D.GetIgnoreCollision(floor, body));
+		platform.SendMessage("OnTriggerExit2D", body);
+		Assert.False(Physics2D.GetIgnoreCollision(floor, body));
 	}
 }
