@@ -208,3 +208,54 @@ public class LevelElementTests
 		Assert.False(Physics2D.GetIgnoreCollision(floor, body));
 	}
 }
+
+[Collection("engine")]
+public class RunTests
+{
+	[Fact]
+	public void AnOlderSaveGetsOnlyTheBlocksItLacks()
+	{
+		Engine.Reset();
+		PlayerPrefs.SetInt("Start", 1);
+		PlayerPrefs.SetInt("V2", 1);
+		PlayerPrefs.SetInt("highscore", 30);
+		Scene.Start(0);
+		Engine.Frame();
+		Assert.False(PlayerPrefs.HasKey("perso2"));
+		Assert.False(PlayerPrefs.HasKey("perso36"));
+		Assert.Equal(1, PlayerPrefs.GetInt("first_tuto"));
+		Assert.Equal(0, PlayerPrefs.GetInt("packbuy"));
+		Assert.True(PlayerPrefs.HasKey("perso104"));
+		Assert.Equal(1, PlayerPrefs.GetInt("demarrage"));
+	}
+
+	[Fact]
+	public void TheBoardsShowScoreHighscoreAndDrainingCoins()
+	{
+		HeroBehaviour hero = StartTests.GameScene();
+		PlayerPrefs.SetInt("highscore", 12);
+		Host.JumpOneFloor();
+		hero.AddCoins(45);
+		Assert.Equal(45, PlayerPrefs.GetInt("nb_coins"));
+		Host.Frame();
+		Assert.Equal(4, hero.Heros_Coins);
+		Host.Frames(30);
+		Assert.Equal(45, hero.Heros_Coins);
+		Assert.Equal("1", GameObject.Find("Score").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("Best 12", GameObject.Find("TopScore").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("45", GameObject.Find("Coins").GetComponent<UnityEngine.UI.Text>().text);
+	}
+
+	[Fact]
+	public void TheCameraFollowsUpwardAndKillsAHeroThatDropsOut()
+	{
+		HeroBehaviour hero = StartTests.GameScene();
+		Transform cam = GameObject.FindGameObjectWithTag("MainCamera").transform;
+		for (int i = 0; i < 5; i++) Host.JumpOneFloor();
+		Host.Frames(120);
+		Assert.True(cam.position.y > 5f);
+		GameObject.FindGameObjectWithTag("MainCamera").SendMessage("OnTriggerEnter2D", hero.GetComponent<Collider2D>());
+		Assert.True(hero.isDead);
+		Assert.Contains(hero.GetComponent<AudioSource>().played, c => c.name == "sons_chute");
+	}
+}
