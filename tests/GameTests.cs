@@ -207,6 +207,26 @@ public class LevelElementTests
 		platform.SendMessage("OnTriggerExit2D", body);
 		Assert.False(Physics2D.GetIgnoreCollision(floor, body));
 	}
+
+	[Fact]
+	public void SpikesKillButAStarredHeroBreaksThemIntoParticlesThatGoAway()
+	{
+		HeroBehaviour hero = StartTests.GameScene();
+		GameObject spikes = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Pics"));
+		Host.Frames(1);
+		hero.SetStar();
+		Host.Touch(hero.gameObject, spikes.transform.GetChild(0).gameObject);
+		Assert.False(hero.isDead);
+		Assert.Equal(4, Object.FindObjectsOfType<ParticleBehaviour>().Length);
+		Host.Frames(25);
+		Assert.Empty(Object.FindObjectsOfType<ParticleBehaviour>());
+		Assert.True(spikes.transform.childCount == 0);
+		hero.isStar = false;
+		GameObject more = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Pics"));
+		Host.Frames(1);
+		Host.Touch(hero.gameObject, more.transform.GetChild(0).gameObject);
+		Assert.True(hero.isDead);
+	}
 }
 
 [Collection("engine")]
