@@ -1,7 +1,6 @@
 // The host's part of the scenes: builds scene 0 (the intro) and scene 1 (the game) with the
 // objects, names, tags and inspector fields the scripts look up, as the Unity scenes would.
 // Shared by the example and the tests.
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

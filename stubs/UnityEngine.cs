@@ -53,7 +53,6 @@ namespace UnityEngine
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum PrimitiveType { Cube }
 
 	public sealed class GameObject : Object
 	{
@@ -292,7 +291,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) { return Find(path); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public void Translate(Vector3 v) { position = position + rotation * v; }
@@ -310,14 +308,13 @@ namespace UnityEngine
 	}
 
 	public class YieldInstruction { }
-	public class CustomYieldInstruction : YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitUntil : CustomYieldInstruction
+	public sealed class WaitUntil : YieldInstruction
 	{
 		internal Func<bool> predicate;
 		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
@@ -637,10 +634,6 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
 	public static class Time
 	{
@@ -1166,7 +1159,6 @@ namespace UnityEngine
 			string key = Math.Min(a, b) + ":" + Math.Max(a, b);
 			if (ignore) ignored.Add(key); else ignored.Remove(key);
 		}
-		public static bool GetIgnoreLayerCollision(int a, int b) { return ignored.Contains(Math.Min(a, b) + ":" + Math.Max(a, b)); }
 		public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true)
 		{
 			string key = a.GetHashCode() + "/" + b.GetHashCode();
