@@ -155,6 +155,8 @@ public static class Scene
 		Label("Coins", gui).gameObject.AddComponent<CoinBoard>();
 		GameObject hearts = Obj("Hearts", gui);
 		hearts.AddComponent<HeartGUIHandling>().heartEmpty = Obj("HeartEmpty", gui, null, false);
+		GameObject badges = Obj("Badges", gui);
+		badges.AddComponent<Apparition_Ecusson>().sprites = Enumerable.Range(0, 3).Select(i => Obj("Badge" + i, badges, null, false)).ToArray();
 
 		GameObject layout = Obj("IGLayoutCanvas");
 		layout.AddComponent<Canvas>();
@@ -168,6 +170,13 @@ public static class Scene
 		titleFilter.AddComponent<Animator>();
 		title.filter = titleFilter;
 		title.tmp = Obj("FlecheTuto", layout, null, false);
+		title.tmp.AddComponent<Animator>();
+		title.tmp.AddComponent<FlecheTuto>();
+		// The title's entry clip has played: it sets its animated field at its end.
+		title.titleInPosition = true;
+		GameObject hint = Obj("FirstTimeMessage", layout);
+		hint.AddComponent<MessageFirstTime>().tmp = Obj("Hint", hint, null, false);
+		Obj("TutoLock", layout).AddComponent<TutoLockScript>();
 
 		PanelHandling mainMenu = Panel("MainMenu", layout, true);
 		PanelHandling preGame = Panel("PreGame", layout, true);
@@ -176,6 +185,16 @@ public static class Scene
 		PanelHandling shop = Panel("ShopPanel", layout, false);
 		PanelHandling settings = Panel("SettingsPanel", layout, false);
 		settings.gameObject.tag = "settings";
+		PauseButton pauseButton = pause.gameObject.AddComponent<PauseButton>();
+		pauseButton.title = title;
+		pauseButton.panel = pause;
+		GameObject pauseContent = pause.transform.GetChild(0).gameObject;
+		Obj("Pause", pauseContent).AddComponent<Button>().onClick.AddListener(pauseButton.PauseHandler);
+		pauseButton.myButton = Obj("Paused", pauseContent, null, false).AddComponent<Button>();
+		pauseButton.myButton.onClick.AddListener(pauseButton.PauseHandler);
+		pauseButton.timer = Obj("PauseTimer", pauseContent, null, false);
+		pauseButton.timer.AddComponent<Text>();
+		pauseButton.timer.AddComponent<Pause_Timer_text>();
 
 		// The rocket row: the main button and the two others it opens.
 		GameObject row = Obj("RocketRow", layout);

@@ -46,6 +46,10 @@ public class ResourceTests
 		Host.CloseNotifications();
 		Host.Frames(60);
 		Assert.Equal(3, maker.generatedLevels.Count);
+		// Past 25 the next difficulty, and the oldest level goes.
+		Host.Hero.transform.position = new Vector3(0, 50.5f, 0);
+		Host.Frames(60);
+		Assert.Equal(new[] { "D1A", "D1A", "D2A" }, maker.generatedLevels.Select(l => l.transform.GetChild(0).name));
 	}
 
 	[Fact]
