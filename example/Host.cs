@@ -54,6 +54,9 @@ public static class Host
 	public static void Frame()
 	{
 		Engine.Frame();
+		// A dropped star's clip rolls it its way.
+		foreach (StarBehaviour star in Object.FindObjectsOfType<StarBehaviour>())
+			star.transform.Translate(new Vector3(star.direction * 3 * Time.deltaTime, 0, 0));
 		HeroBehaviour hero = Hero;
 		if (hero == null) return;
 		Rigidbody2D body = hero.GetComponent<Rigidbody2D>();

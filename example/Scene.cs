@@ -116,10 +116,7 @@ public static class Scene
 		HeroBehaviour heroScript = hero.AddComponent<HeroBehaviour>();
 		heroScript.Heros_Speed = 0.05f;
 		heroScript.magnetParticles = magnet;
-		GameObject tp = Obj("TpParticles");
-		tp.AddComponent<ParticleSystem>();
-		tp.transform.position = new Vector3(0, -100, 0);
-		heroScript.Tp_Particls = tp;
+		heroScript.Tp_Particls = Resources.Load<GameObject>("Prefabs/TpParticles");
 		heroScript.Infos_Handler = infos;
 		GameObject firstMes = Obj("FirstMesHint", null, "FirstMes", false);
 		Obj("FirstMes", firstMes).AddComponent<Animator>();
