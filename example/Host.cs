@@ -93,6 +93,7 @@ public static class Host
 	public static void CloseNotifications()
 	{
 		NotificationHandling notif = Notifications;
+		Frame();
 		for (int i = 0; i < 40 && !notif.isNotifEmpty(); i++)
 		{
 			GameObject top = notif.notifQueue.Peek();

@@ -237,12 +237,23 @@ public static class Scene
 		over.titleInterface = title;
 		over.notif = notif;
 		GameObject content = gameOverPanel.transform.GetChild(0).gameObject;
-		GameObject heartRetry = Obj("HeartRetry", content);
+		Button retry = Obj("Retry", content).AddComponent<Button>();
+		retry.onClick.AddListener(over.Retry);
+		// From floor 25 the retry panel: a heart retry, or else a coin or an ad retry.
+		PanelHandling retryPanel = Panel("RetryPanel", content, false);
+		retryPanel.gameObject.AddComponent<AudioSource>();
+		retryPanel.gameObject.AddComponent<RetryPanelBehaviour>().panel = retryPanel;
+		GameObject retries = retryPanel.transform.GetChild(0).gameObject;
+		retries.AddComponent<RetryPanelHandling>();
+		GameObject heartRetry = Obj("HeartRetry", retries);
 		heartRetry.AddComponent<Button>();
 		heartRetry.AddComponent<AudioSource>();
 		heartRetry.AddComponent<GameOverHeartButton>();
-		Button retry = Obj("Retry", content).AddComponent<Button>();
-		retry.onClick.AddListener(over.Retry);
+		GameObject otherRetry = Obj("OtherRetry", retries);
+		Obj("CoinRetry", otherRetry).AddComponent<Button>().onClick.AddListener(otherRetry.AddComponent<RetryCoin>().Call);
+		GameOverAdsRetry adRetry = otherRetry.AddComponent<GameOverAdsRetry>();
+		adRetry.filterOff = Obj("AdsFilter", layout, null, false);
+		Obj("AdRetry", otherRetry).AddComponent<Button>().onClick.AddListener(adRetry.Call);
 	}
 
 	static T RocketButton<T>(string name, GameObject row, bool active, NotificationHandling notif) where T : MonoBehaviour

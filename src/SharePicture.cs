@@ -7,7 +7,7 @@ using Facebook.Unity;
 /// </summary>
 public class SharePicture : MonoBehaviour {
 
-	public bool finish;
+	public bool finish = true;
 	Texture2D picture;
 
 	public void TakeScreenshot(int fall)

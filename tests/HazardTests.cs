@@ -122,6 +122,8 @@ public class HazardTests
 		warpOut.transform.position = new Vector3(-1, 10.5f, 0);
 		Host.Frames(1);
 		Host.Touch(hero.gameObject, warpIn);
+		hero.setDead(0);
+		Assert.False(hero.isDead);
 		Host.Frames(10);
 		Assert.Equal(10.5f, hero.transform.position.y);
 		Assert.Contains(Object.FindObjectsOfType<DestroyParticule>(), p => p.transform.position == warpOut.transform.position);
