@@ -182,6 +182,45 @@ public static class Scene
 		PanelHandling shop = Panel("ShopPanel", layout, false);
 		PanelHandling settings = Panel("SettingsPanel", layout, false);
 		settings.gameObject.tag = "settings";
+		// The in-game buttons: star, magnet and flask with their counts.
+		GameObject inGameContent = inGame.transform.GetChild(0).gameObject;
+		GameObject starButton = Obj("StarButton", inGameContent);
+		StarConsumableButton star = starButton.AddComponent<StarConsumableButton>();
+		star.nbStar = Label("Count", starButton);
+		starButton.AddComponent<Button>().onClick.AddListener(star.Call);
+		GameObject magnetButton = Obj("MagnetButton", inGameContent);
+		MagnetBehaviour magnetUse = magnetButton.AddComponent<MagnetBehaviour>();
+		magnetUse.nbMagnet = Label("Count", magnetButton);
+		magnetUse.audioElem = magnetButton.AddComponent<AudioSource>();
+		magnetUse.audioElem.clip = Resources.Load<AudioClip>("SFX/magnet");
+		magnetButton.AddComponent<Button>().onClick.AddListener(magnetUse.Call);
+		GameObject flaskButton = Obj("FlaskButton", inGameContent);
+		FlaskButton flask = flaskButton.AddComponent<FlaskButton>();
+		flask.heartSystem = hearts.GetComponent<HeartGUIHandling>();
+		flask.shopPanel = shop;
+		flaskButton.AddComponent<Button>().onClick.AddListener(flask.Call);
+		FlaskBoard flaskBoard = flaskButton.AddComponent<FlaskBoard>();
+		flaskBoard.text = Label("Count", flaskButton);
+
+		// The shop: the stock and the coin prices of the consumables.
+		GameObject shopContent = shop.transform.GetChild(0).gameObject;
+		StockInformation stock = Obj("Stock", shopContent).AddComponent<StockInformation>();
+		stock.flaskText = Label("Flasks", stock.gameObject);
+		stock.starText = Label("Stars", stock.gameObject);
+		stock.magnetText = Label("Magnets", stock.gameObject);
+		GameObject buyFlask = Obj("BuyFlask", shopContent);
+		BuyFlask flasks = buyFlask.AddComponent<BuyFlask>();
+		(flasks.quantity, flasks.price) = (3, 300);
+		buyFlask.AddComponent<Button>().onClick.AddListener(flasks.Call);
+		GameObject buyMagnet = Obj("BuyMagnet", shopContent);
+		BuyMagnet magnets = buyMagnet.AddComponent<BuyMagnet>();
+		(magnets.quantity, magnets.price) = (3, 200);
+		buyMagnet.AddComponent<Button>().onClick.AddListener(magnets.Call);
+		GameObject buyStar = Obj("BuyStar", shopContent);
+		BuyStar stars = buyStar.AddComponent<BuyStar>();
+		(stars.quantity, stars.price) = (3, 250);
+		buyStar.AddComponent<Button>().onClick.AddListener(stars.Call);
+
 		PauseButton pauseButton = pause.gameObject.AddComponent<PauseButton>();
 		pauseButton.title = title;
 		pauseButton.panel = pause;

@@ -154,7 +154,13 @@ namespace UnityEngine
 		}
 		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
 
-		public static GameObject Find(string name) { return Engine.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
+		/// <summary>By name, or by a path of names such as "Parent/Child".</summary>
+		public static GameObject Find(string name)
+		{
+			string[] path = name.Split('/');
+			return Engine.Live().FirstOrDefault(g => g.activeInHierarchy && EndsWith(g.transform, path, path.Length - 1));
+		}
+		static bool EndsWith(Transform t, string[] path, int i) { return t != null && t.name == path[i] && (i == 0 || EndsWith(t.parent, path, i - 1)); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
@@ -762,6 +768,7 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public float grayscale { get { return 0.299f * r + 0.587f * g + 0.114f * b; } }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
+		public static Color yellow { get { return new Color(1, 0.92f, 0.016f, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
@@ -1100,6 +1107,12 @@ namespace UnityEngine
 	{
 		public Color backgroundColor;
 		public float orthographicSize = 5f;
+		/// <summary>Orthographic: the point's place on the screen, 0 to 1 across each axis.</summary>
+		public Vector3 WorldToViewportPoint(Vector3 p)
+		{
+			Vector3 c = transform.position;
+			return new Vector3(0.5f + (p.x - c.x) / (2 * orthographicSize * Screen.width / Screen.height), 0.5f + (p.y - c.y) / (2 * orthographicSize), p.z - c.z);
+		}
 		public static Camera main
 		{
 			get

@@ -10,7 +10,7 @@ using Xunit;
 public class DeathTests
 {
 	/// <summary>The game scene on a save changed after the first launch wrote its defaults.</summary>
-	static HeroBehaviour GameSceneWith(Action save)
+	internal static HeroBehaviour GameSceneWith(Action save)
 	{
 		Host.Launch();
 		Engine.Frame();
