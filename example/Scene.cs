@@ -221,6 +221,45 @@ public static class Scene
 		(stars.quantity, stars.price) = (3, 250);
 		buyStar.AddComponent<Button>().onClick.AddListener(stars.Call);
 
+		// The store: heart bundles for the missing hearts, one more heart, coin packs, restore, and
+		// the lock shown while a purchase is pending.
+		PanelHandling lockPanel = Panel("LockPanel", layout, false);
+		lockPanel.transform.GetChild(0).gameObject.AddComponent<LockWhilePurchase>().pan = lockPanel;
+		BuyAllHeartsButton bundles = Obj("HeartBundles", shopContent).AddComponent<BuyAllHeartsButton>();
+		bundles.buttonList = new System.Collections.Generic.List<GameObject>();
+		for (int i = 1; i <= 4; i++)
+		{
+			BuyHeartBundleButton bundle = Obj("Bundle" + i, bundles.gameObject).AddComponent<BuyHeartBundleButton>();
+			bundle.BundleNbOfHearts = i;
+			StoreButton(bundle.gameObject, bundle.BuyHeart, lockPanel);
+			bundles.buttonList.Add(bundle.gameObject);
+		}
+		GameObject buyHeart = Obj("BuyHeart", shopContent);
+		StoreButton(buyHeart, buyHeart.AddComponent<BuyHeartButton>().BuyHeart, lockPanel);
+		GameObject soldOut = Obj("SoldOut", shopContent, null, false);
+		soldOut.AddComponent<SoldOutFilter>();
+		shopContent.AddComponent<ShopHandling>().SoldOutFilter = soldOut;
+		ShopReceptacleDisplay receptacles = Obj("Receptacles", shopContent).AddComponent<ShopReceptacleDisplay>();
+		receptacles.receptacleList = Enumerable.Range(0, 5).Select(i => Obj("Receptacle" + i, receptacles.gameObject)).ToList();
+		for (int i = 1; i <= 6; i++)
+		{
+			BuyCoinPack pack = Obj("CoinPack" + i, shopContent).AddComponent<BuyCoinPack>();
+			pack.coinTier = i;
+			StoreButton(pack.gameObject, pack.BuyCoins, lockPanel);
+		}
+		GameObject restore = Obj("Restore", shopContent);
+		restore.AddComponent<Button>();
+		restore.AddComponent<RestoreButton>();
+		GameObject firstPack = Obj("FirstPack", layout, "FirstPack");
+		firstPack.AddComponent<Animator>();
+		firstPack.AddComponent<FirstTimePack>();
+		GameObject packBuy = Obj("PackBuy", firstPack);
+		packBuy.AddComponent<Button>();
+		packBuy.AddComponent<FirstPackBuy>();
+		GameObject packOut = Obj("PackOut", firstPack);
+		packOut.AddComponent<Button>();
+		packOut.AddComponent<FirstPackButtonOut>();
+
 		PauseButton pauseButton = pause.gameObject.AddComponent<PauseButton>();
 		pauseButton.title = title;
 		pauseButton.panel = pause;
@@ -278,6 +317,21 @@ public static class Scene
 		GameObject content = gameOverPanel.transform.GetChild(0).gameObject;
 		Button retry = Obj("Retry", content).AddComponent<Button>();
 		retry.onClick.AddListener(over.Retry);
+		// The rewarded video for coins, offered again a minute after one is watched.
+		PanelHandling pubPanel = Panel("PubPanel", content, true);
+		GameObject adsScreen = Obj("Ads", pubPanel.transform.GetChild(0).gameObject);
+		GameOverAds ads = adsScreen.AddComponent<GameOverAds>();
+		ads.toSwitch = Obj("AdOffer", adsScreen);
+		ads.toSwitch.AddComponent<Button>().onClick.AddListener(ads.ShowRewardedAd);
+		GameObject earned = Obj("AdsEarned", adsScreen);
+		earned.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("SFX/UF_cadeau_box_ouverture_piece");
+		earned.AddComponent<GameOverAdsEarned>();
+		ads.toAttachTo = Obj("CoinsHolder", earned);
+		ads.toDisplayIfWrong = Obj("NoAd", adsScreen, null, false);
+		PubPanelHandling pubHandling = pubPanel.gameObject.AddComponent<PubPanelHandling>();
+		(pubHandling.panel, pubHandling.ads) = (pubPanel, ads);
+		pubPanel.gameObject.AddComponent<AudioSource>();
+		pubPanel.gameObject.AddComponent<PubPanelBehaviour>().adsScreen = ads;
 		// From floor 25 the retry panel: a heart retry, or else a coin or an ad retry.
 		PanelHandling retryPanel = Panel("RetryPanel", content, false);
 		retryPanel.gameObject.AddComponent<AudioSource>();
@@ -293,6 +347,14 @@ public static class Scene
 		GameOverAdsRetry adRetry = otherRetry.AddComponent<GameOverAdsRetry>();
 		adRetry.filterOff = Obj("AdsFilter", layout, null, false);
 		Obj("AdRetry", otherRetry).AddComponent<Button>().onClick.AddListener(adRetry.Call);
+	}
+
+	/// <summary>A store button: it asks for the purchase and locks the shop until the answer.</summary>
+	static void StoreButton(GameObject g, UnityEngine.Events.UnityAction buy, PanelHandling lockPanel)
+	{
+		Button b = g.AddComponent<Button>();
+		b.onClick.AddListener(lockPanel.switchChildActive);
+		b.onClick.AddListener(buy);
 	}
 
 	static T RocketButton<T>(string name, GameObject row, bool active, NotificationHandling notif) where T : MonoBehaviour

@@ -90,6 +90,8 @@ namespace UnityEngine.Purchasing
 		static bool approveNext;
 		/// <summary>The purchases asked for, by product id (stand-in only).</summary>
 		public static List<string> requested = new List<string>();
+		/// <summary>The Apple restores asked for (stand-in only).</summary>
+		public static int restores;
 
 		/// <summary>Stand-in only, for a test's own call: the next purchase goes through as paid.</summary>
 		public static void ApproveNextPurchase() { approveNext = true; }
@@ -100,7 +102,7 @@ namespace UnityEngine.Purchasing
 			listener.OnInitialized(store, store);
 		}
 
-		internal static void Reset() { approveNext = false; requested.Clear(); }
+		internal static void Reset() { approveNext = false; requested.Clear(); restores = 0; }
 
 		class Store : IStoreController, IExtensionProvider, IAppleExtensions
 		{
@@ -115,7 +117,7 @@ namespace UnityEngine.Purchasing
 				else listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 			}
 			public T GetExtension<T>() where T : IStoreExtension { return (T)(object)this; }
-			public void RestoreTransactions(Action<bool> callback) { callback(true); }
+			public void RestoreTransactions(Action<bool> callback) { restores++; callback(true); }
 		}
 	}
 }
