@@ -79,7 +79,7 @@ public static class Scene
 		// The character selection block holds the per-character tables.
 		GameObject charaselect = Obj("CharaSelect", null, "charaselect");
 		GameObject block = Obj("CharaSelectBlock", charaselect);
-		GameObject charaCanvas = Obj("CharacterSelectionCanvas", block, null, false);
+		GameObject charaCanvas = Obj("CharacterSelectionCanvas", block);
 		Change_Character_Image infos = charaCanvas.AddComponent<Change_Character_Image>();
 		infos.Number_Of_Characters = CharacterCount;
 		infos.loaded_sprites = new Sprite[CharacterCount];
@@ -89,13 +89,15 @@ public static class Scene
 		infos.Characters_Info2 = new string[CharacterCount];
 		infos.Price = new int[CharacterCount];
 		infos.World = new string[105];
-		infos.fond_monde = new Sprite[Worlds.Length];
+		infos.fond_monde = Enumerable.Range(0, 12).Select(i => Resources.Load<Sprite>("GFX/Fonds/fond" + i)).ToArray();
 		for (int i = 0; i < infos.World.Length; i++) infos.World[i] = Worlds[i % Worlds.Length];
 		for (int i = 0; i < CharacterCount; i++)
 		{
 			infos.Characters_Name[i] = "Character " + i;
 			infos.Characters_Info[i] = "";
 			infos.Characters_Info2[i] = "";
+			// The characters a score unlocks can also be bought.
+			infos.Price[i] = i >= 2 && i <= 25 ? 500 : 0;
 		}
 		infos.Window = charaselect.AddComponent<PanelHandling>();
 
@@ -158,6 +160,7 @@ public static class Scene
 		GameObject layout = Obj("IGLayoutCanvas");
 		layout.AddComponent<Canvas>();
 		GameObject titlePanel = Obj("TitlePanel", layout);
+		titlePanel.AddComponent<PanelHandling>().isActive = true;
 		GameObject titleBlock = Obj("TitleBlock", titlePanel);
 		titleBlock.AddComponent<Animator>();
 		TitleHandling title = titleBlock.AddComponent<TitleHandling>();
@@ -347,6 +350,93 @@ public static class Scene
 		GameOverAdsRetry adRetry = otherRetry.AddComponent<GameOverAdsRetry>();
 		adRetry.filterOff = Obj("AdsFilter", layout, null, false);
 		Obj("AdRetry", otherRetry).AddComponent<Button>().onClick.AddListener(adRetry.Call);
+
+		Carousel(charaCanvas, infos, title, shop, layout);
+	}
+
+	/// <summary>
+	/// The character selection: five slots in a looping carousel, the name, info, world and price
+	/// texts, the buy, lock and select buttons, the new-characters chip and the elevator screen.
+	/// </summary>
+	static void Carousel(GameObject canvas, Change_Character_Image infos, TitleHandling title, PanelHandling shop, GameObject layout)
+	{
+		GameObject block = canvas.transform.parent.gameObject;
+		Obj("background", block).AddComponent<Image>();
+		GameObject carousel = Obj("Carousel", canvas);
+		GameObject scroll = Obj("ScrollPanel", carousel);
+		scroll.AddComponent<RectTransform>();
+		Obj("First_pos", scroll).AddComponent<RectTransform>();
+		GameObject slots = Obj("Slots", scroll);
+		CharacterSelector_2D_Crossy selector = canvas.AddComponent<CharacterSelector_2D_Crossy>();
+		canvas.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("SFX/tick");
+		selector.m_ScrollPanel = (RectTransform)scroll.transform;
+		selector.m_Center = Obj("Center", carousel).AddComponent<RectTransform>();
+		selector.m_Characters = new GameObject[5];
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject slot = Obj("Player" + i, slots);
+			slot.AddComponent<RectTransform>().anchoredPosition = new Vector2(1.3268f * (i - 2), 0);
+			GameObject wheels = Obj("Wheels", slot);
+			Obj("Hero", wheels).AddComponent<Image>().sprite = Resources.Load<Sprite>("GFX/Personnages/hero" + (i + 1));
+			Obj("wheel", wheels).AddComponent<Image>();
+			Obj("wheel_2", wheels).AddComponent<Image>();
+			SelectableCharacter chara = slot.AddComponent<SelectableCharacter>();
+			(chara.id, chara.image_id, chara.shopWindow, chara.Infos_Handler) = (i + 1, i + 1, shop, infos);
+			slot.AddComponent<Scroll_loop>();
+			selector.m_Characters[i] = slot;
+		}
+		for (int i = 0; i < 5; i++)
+		{
+			Scroll_loop loop = selector.m_Characters[i].GetComponent<Scroll_loop>();
+			loop.neigh_left = selector.m_Characters[(i + 4) % 5].GetComponent<Scroll_loop>();
+			loop.neigh_right = selector.m_Characters[(i + 1) % 5].GetComponent<Scroll_loop>();
+		}
+		selector.m_CharacterNameText = Label("Name", canvas);
+		selector.m_CharacterInfoText = Label("Info", canvas);
+		selector.m_CharacterWorldTextBase = Label("WorldBase", canvas);
+		selector.m_CharacterWorldText = Label("World", canvas);
+		selector.titleInterface = title;
+		selector.lockButton = Obj("Lock", canvas, null, false);
+		selector.buyButton = Obj("BuyChara", canvas, null, false);
+		selector.buttonPriceDisplay = Label("Price", selector.buyButton);
+		BuyCharaButton buy = selector.buyButton.AddComponent<BuyCharaButton>();
+		buy.charaSelect = selector;
+		selector.buyButton.AddComponent<Button>().onClick.AddListener(buy.Call);
+		Obj("Select", canvas).AddComponent<Button>().onClick.AddListener(selector.SelectCurrentCharacter);
+		GameObject open = Obj("CharacterSelect", layout);
+		open.AddComponent<Button>();
+		open.AddComponent<CharacterSelectButton>();
+		GameObject chip = Obj("NewCharaChip", open);
+		NewCharaChip newChara = chip.AddComponent<NewCharaChip>();
+		newChara.amount = Label("Amount", chip);
+		chip.AddComponent<Button>().onClick.AddListener(newChara.OnClick);
+		Obj("CharaData", canvas).AddComponent<CharaData>().id = 1;
+
+		// The elevator: for its price a random character behind the doors; its panel lights up
+		// while the coins are enough.
+		GameObject elevatorContent = Obj("Elevator", canvas);
+		PanelHandling elevator = Panel("ElevatorPanel", elevatorContent, false);
+		elevator.gameObject.AddComponent<ElevatorPanelHandling>().panel = elevator;
+		GameObject cabin = Obj("Cabin", elevatorContent);
+		cabin.AddComponent<Animator>();
+		GameObject doors = Obj("Doors", cabin);
+		doors.AddComponent<ElevatorDoorHandling>().elevatorNeedle = Obj("Needle", cabin).AddComponent<Image>();
+		PanelHandling got = Panel("GetCharacterPanel", canvas, false);
+		GameObject call = Obj("ElevatorCall", elevatorContent);
+		call.AddComponent<Button>();
+		call.AddComponent<AudioSource>();
+		HeroGenerate generate = call.AddComponent<HeroGenerate>();
+		generate.lootedCharacter = Obj("Looted", cabin).AddComponent<Image>();
+		(generate.doors, generate.getCharacterScreen) = (doors, got);
+		generate.BackButton = Obj("ElevatorBack", elevatorContent);
+		GameObject gotScreen = Obj("GetCharacterScreen", got.transform.GetChild(0).gameObject);
+		gotScreen.AddComponent<Animator>();
+		gotScreen.AddComponent<AudioSource>();
+		getCharacterBehaviour gotten = gotScreen.AddComponent<getCharacterBehaviour>();
+		(gotten.data, gotten.title, gotten.charaSelect) = (generate, title, selector);
+		gotten.CharacterGet = Obj("Character", gotScreen).AddComponent<Image>();
+		gotten.CharacterName = Label("CharacterName", gotScreen);
+		Obj("Take", gotScreen).AddComponent<Button>().onClick.AddListener(gotten.loadCharacter);
 	}
 
 	/// <summary>A store button: it asks for the purchase and locks the shop until the answer.</summary>
