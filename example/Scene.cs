@@ -352,6 +352,7 @@ public static class Scene
 		Obj("AdRetry", otherRetry).AddComponent<Button>().onClick.AddListener(adRetry.Call);
 
 		Carousel(charaCanvas, infos, title, shop, layout);
+		GiftBox(mainMenu.transform.GetChild(0).gameObject, layout);
 	}
 
 	/// <summary>
@@ -437,6 +438,55 @@ public static class Scene
 		gotten.CharacterGet = Obj("Character", gotScreen).AddComponent<Image>();
 		gotten.CharacterName = Label("CharacterName", gotScreen);
 		Obj("Take", gotScreen).AddComponent<Button>().onClick.AddListener(gotten.loadCharacter);
+	}
+
+	/// <summary>
+	/// The gift box on the main menu (its countdown, or the box once the time has come), the gift
+	/// panel it opens with the box to tap, and the reward screen.
+	/// </summary>
+	static void GiftBox(GameObject menu, GameObject layout)
+	{
+		PanelHandling giftPanel = Panel("GiftPanel", layout, false);
+		GiftPanelBehaviour giftPanelScript = giftPanel.gameObject.AddComponent<GiftPanelBehaviour>();
+		giftPanel.gameObject.AddComponent<Animator>();
+		GameObject giftContent = giftPanel.transform.GetChild(0).gameObject;
+		PanelHandling boxScreen = Panel("BoxScreen", giftContent, true);
+		GameObject boxContent = boxScreen.transform.GetChild(0).gameObject;
+		GiftBoxHandler handler = boxContent.AddComponent<GiftBoxHandler>();
+		GameObject box = Obj("Box", boxContent);
+		box.AddComponent<Animator>();
+		box.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("SFX/UF_cadeau_box_ouverture");
+		GiftOpenBehaviour open = box.AddComponent<GiftOpenBehaviour>();
+		box.AddComponent<Button>().onClick.AddListener(open.Call);
+		PanelHandling rewardPanel = Panel("RewardPanel", giftContent, false);
+		getGiftHandler rewardHandler = rewardPanel.gameObject.AddComponent<getGiftHandler>();
+		GameObject rewardContent = rewardPanel.transform.GetChild(0).gameObject;
+		GameObject rewardScreen = Obj("RewardScreen", rewardContent);
+		rewardScreen.AddComponent<AudioSource>();
+		GetGiftScreenBehaviour reward = rewardScreen.AddComponent<GetGiftScreenBehaviour>();
+		reward.anim = rewardScreen.AddComponent<Animator>();
+		reward.amount = Label("Amount", rewardScreen);
+		reward.gift = Obj("Gift", rewardScreen).AddComponent<Image>();
+		reward.toMove = Obj("AmountHolder", rewardScreen);
+		reward.toMove.AddComponent<RectTransform>();
+		reward.toAttachTo = Obj("Coins", rewardScreen);
+		(reward.BoxPanel, reward.GiftPanel) = (boxScreen, giftPanelScript);
+		Obj("CoinBurst", rewardScreen).AddComponent<GetGiftAnimation>();
+		(rewardHandler.panel, rewardHandler.toActivate) = (rewardPanel, reward);
+		(open.BoxScreen, open.RewardScreen, open.handler) = (boxScreen, rewardHandler, handler);
+		giftPanelScript.panels = new[] { giftPanel, rewardPanel, boxScreen };
+
+		GameObject giftBox = Obj("GiftBox", menu);
+		giftBox.AddComponent<AudioSource>();
+		GiftBoxBehaviour boxScript = giftBox.AddComponent<GiftBoxBehaviour>();
+		boxScript.giftPanel = giftPanel;
+		boxScript.giftbox = Panel("GiftBoxShown", giftBox, false);
+		GameObject waiting = boxScript.giftbox.transform.GetChild(0).gameObject;
+		boxScript.boxAnim = waiting.AddComponent<Animator>();
+		boxScript.giftButton = waiting.AddComponent<Button>();
+		boxScript.giftButton.onClick.AddListener(giftPanel.switchChildActive);
+		boxScript.timeText = Panel("GiftTime", giftBox, true);
+		Label("Countdown", boxScript.timeText.transform.GetChild(0).gameObject).gameObject.AddComponent<GiftTimeDisplay>();
 	}
 
 	/// <summary>A store button: it asks for the purchase and locks the shop until the answer.</summary>
