@@ -165,10 +165,14 @@ public static class Scene
 		titleBlock.AddComponent<Animator>();
 		TitleHandling title = titleBlock.AddComponent<TitleHandling>();
 		title.title = Obj("Title", titleBlock);
-		GameObject titleFilter = Obj("TitleFilter", layout);
+		title.title.AddComponent<Image>();
+		GameObject titleFilter = Obj("TitleFilter", titleBlock);
 		titleFilter.AddComponent<Image>().color = new Color(1, 1, 1, 0);
 		titleFilter.AddComponent<Animator>();
 		title.filter = titleFilter;
+		GameObject filterCopy = Obj("FilterCopy", titleBlock);
+		filterCopy.AddComponent<Image>();
+		filterCopy.AddComponent<Set_Filter_Alpha>();
 		title.tmp = Obj("FlecheTuto", layout, null, false);
 		title.tmp.AddComponent<Animator>();
 		title.tmp.AddComponent<FlecheTuto>();
@@ -352,6 +356,7 @@ public static class Scene
 		Obj("AdRetry", otherRetry).AddComponent<Button>().onClick.AddListener(adRetry.Call);
 
 		Carousel(charaCanvas, infos, title, shop, layout);
+		Settings(settings, mainMenu.transform.GetChild(0).gameObject, content, layout);
 		GiftBox(mainMenu.transform.GetChild(0).gameObject, layout);
 	}
 
@@ -487,6 +492,60 @@ public static class Scene
 		boxScript.giftButton.onClick.AddListener(giftPanel.switchChildActive);
 		boxScript.timeText = Panel("GiftTime", giftBox, true);
 		Label("Countdown", boxScript.timeText.transform.GetChild(0).gameObject).gameObject.AddComponent<GiftTimeDisplay>();
+	}
+
+	/// <summary>
+	/// The settings (sound, credits, the Facebook button while a share is allowed), the ranking
+	/// button, the share panel on the game over, the Facebook pay menu and the title event, off
+	/// outside its season.
+	/// </summary>
+	static void Settings(PanelHandling settings, GameObject menu, GameObject gameOver, GameObject layout)
+	{
+		GameObject content = settings.transform.GetChild(0).gameObject;
+		GameObject open = Obj("Settings", menu);
+		open.AddComponent<Button>();
+		SettingsButton button = open.AddComponent<SettingsButton>();
+		button.FBButton = Obj("FBButton", content);
+		button.FBButton.AddComponent<DisableFBButton>();
+		GameObject mute = Obj("Mute", content), unmute = Obj("Unmute", content, null, false);
+		mute.AddComponent<Button>();
+		mute.AddComponent<MuteButton>().otherButton = unmute;
+		unmute.AddComponent<Button>();
+		unmute.AddComponent<MuteButton>().otherButton = mute;
+		SettingsBehaviour sound = content.AddComponent<SettingsBehaviour>();
+		(sound.muteButton, sound.unmuteButton) = (mute, unmute);
+		GameObject badge = Obj("FBBadge", content, null, false);
+		content.AddComponent<FBNotif>().FBpopup = badge;
+		badge.AddComponent<Button>().onClick.AddListener(badge.AddComponent<Desactivation>().Desactivate);
+		badge.GetComponent<Desactivation>().obj = badge;
+		PanelHandling credits = Panel("CreditsPanel", content, false);
+		GameObject creditsButton = Obj("Credits", content);
+		creditsButton.AddComponent<Button>();
+		CreditsButton creditsScript = creditsButton.AddComponent<CreditsButton>();
+		(creditsScript.other, creditsScript.FBButton) = (credits.gameObject, button.FBButton);
+		GameObject back = Obj("BackSettings", content);
+		Button backButton = back.AddComponent<Button>();
+		backButton.onClick.AddListener(credits.switchChildActive);
+		back.AddComponent<BackButtonSettings>().FBButton = button.FBButton;
+
+		GameObject share = Obj("SharePanel", gameOver);
+		share.AddComponent<Animator>();
+		ShareBehaviour shareScript = share.AddComponent<ShareBehaviour>();
+		shareScript.screen = GameObject.FindGameObjectWithTag("screenshot").GetComponent<SharePicture>();
+		Obj("Share", share).AddComponent<Button>().onClick.AddListener(shareScript.Share);
+		Obj("ShareText", share, null, false);
+		Obj("ShareImage", share, null, false);
+		backButton.onClick.AddListener(shareScript.BackButton);
+		GameObject sound2 = Obj("GameOverSound", gameOver);
+		sound2.AddComponent<AudioSource>();
+		sound2.AddComponent<Play_sound_delayed>();
+
+		GameObject ranking = Obj("Ranking", menu);
+		ranking.AddComponent<Button>().onClick.AddListener(ranking.AddComponent<RankingButton>().Call);
+		Obj("FacebookPay", layout).AddComponent<Facebook.Unity.Example.Pay>();
+		GameObject titleEvent = Obj("TitleEvent", layout, null, false);
+		Tittle_Event_Behaviours halloween = titleEvent.AddComponent<Tittle_Event_Behaviours>();
+		(halloween.halloween_title, halloween.halloween_filter) = (Resources.Load<Sprite>("GFX/GUI/halloween_title"), Resources.Load<Sprite>("GFX/GUI/halloween_filter"));
 	}
 
 	/// <summary>A store button: it asks for the purchase and locks the shop until the answer.</summary>

@@ -1061,12 +1061,15 @@ namespace UnityEngine
 		public float volume = 1f;
 		public bool mute, loop, playOnAwake;
 		/// <summary>The clips played, in order (stand-in only): no sound is made.</summary>
-		public List<AudioClip> played = new List<AudioClip>();
+		public List<AudioClip> played { get { if (playAt >= 0 && Time.time >= playAt) { playAt = -1; Play(); } return clips; } }
+		List<AudioClip> clips = new List<AudioClip>();
+		float playAt = -1;
 		public bool isPlaying { get; private set; }
-		public void PlayOneShot(AudioClip c, float volumeScale = 1f) { played.Add(c); }
-		public void Play() { played.Add(clip); isPlaying = true; }
+		public void PlayOneShot(AudioClip c, float volumeScale = 1f) { clips.Add(c); }
+		public void Play() { clips.Add(clip); isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void PlayDelayed(float delay) { Play(); }
+		/// <summary>Plays once the delay has passed in game time.</summary>
+		public void PlayDelayed(float delay) { playAt = Time.time + delay; }
 	}
 
 	public struct AnimatorStateInfo
