@@ -135,7 +135,7 @@ public static class Scene
 		notif.notifFilter = notifFilter;
 
 		GameObject generator = Obj("PrefabGenerator", null, "levelgenerator");
-		generator.AddComponent<LevelMaker>();
+		generator.AddComponent<LevelMaker>().rocket_animation = Resources.Load<GameObject>("Prefabs/Rocket/RocketAnimation");
 
 		GameObject cam = Obj("MainCamera", null, "MainCamera");
 		cam.transform.position = new Vector3(0, 1, -10);
@@ -254,6 +254,9 @@ public static class Scene
 			pack.coinTier = i;
 			StoreButton(pack.gameObject, pack.BuyCoins, lockPanel);
 		}
+		GameObject shopBack = Obj("ShopBack", shopContent);
+		shopBack.AddComponent<Button>();
+		BackButton shopBackScript = shopBack.AddComponent<BackButton>();
 		GameObject restore = Obj("Restore", shopContent);
 		restore.AddComponent<Button>();
 		restore.AddComponent<RestoreButton>();
@@ -290,12 +293,25 @@ public static class Scene
 		Other_Rocket_Buttons third = RocketButton<Other_Rocket_Buttons>("Rocket3", row, false, notif);
 		GameObject[] buttons = { rocket.gameObject, second.gameObject, third.gameObject };
 		rocket.Buttons = buttons;
+		// The doors close on the launch; their clip ends on Activation_Rocket.Activate_Rocket.
+		GameObject doors = Obj("RocketDoors", layout);
+		Animator launch = doors.AddComponent<Animator>();
+		Doors_Image doorsImage = doors.AddComponent<Doors_Image>();
+		doorsImage.Doors_Sprites = Enumerable.Range(0, 6).Select(i => Resources.Load<Sprite>("GFX/GUI/porte" + (i / 2 + 1) + (i % 2 == 0 ? "_g" : "_d"))).ToArray();
+		Obj("DoorLeft", doors).AddComponent<SpriteRenderer>();
+		Obj("DoorRight", doors).AddComponent<SpriteRenderer>();
+		doors.AddComponent<Activation_Rocket>();
+		GameObject rocketFilter = Obj("RocketFilter", layout, null, false);
+		rocketFilter.AddComponent<Rocket_Filter>().notifFilter = notif.notifFilter;
+		(rocket.script, rocket.launch, rocket.value, rocket.Scroll_panel) = (doorsImage, launch, 3, mainMenu);
+		shopBackScript.Rocket = rocket;
 		foreach (var (other, value) in new[] { (second, 1), (third, 2) })
 		{
 			other.value = value;
 			other.palier = new[] { 400, 800 };
 			other.price = new[] { 2500, 5000 };
 			other.Buttons = buttons;
+			(other.script, other.launch, other.Filter) = (doorsImage, launch, rocketFilter);
 			other.Buttons_script = new[] { second, third };
 			other.Button_script = rocket;
 			other.speed = 0.05f;

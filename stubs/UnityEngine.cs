@@ -852,11 +852,14 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Reads the plain prefab files: one object a line, children indented under their parent
-	/// ("name [tag=T] [layer=N] [inactive] Component..."), and "Component.field = value" lines for
+	/// ("name [tag=T] [layer=N] [inactive] Component...", "_" for a space), and "Component.field = value" lines for
 	/// the object above (numbers, true/false, text, res:Path, ref:Child/Path; lists with commas).
 	/// </summary>
 	static class PrefabLoader
 	{
+		/// <summary>In names "_" stands for a space and "__" for an underscore.</summary>
+		static string Name(string s) { return s.Replace("__", "\u0001").Replace('_', ' ').Replace('\u0001', '_'); }
+
 		internal static GameObject Load(string file, string path)
 		{
 			List<KeyValuePair<int, GameObject>> stack = new List<KeyValuePair<int, GameObject>>();
@@ -877,7 +880,7 @@ namespace UnityEngine
 					continue;
 				}
 				string[] words = line.Split(' ');
-				GameObject g = new GameObject(words[0].Replace('_', ' ')) { isAsset = true };
+				GameObject g = new GameObject(Name(words[0])) { isAsset = true };
 				foreach (string w in words.Skip(1))
 				{
 					if (w.StartsWith("tag=")) g.tag = w.Substring(4);
@@ -931,14 +934,14 @@ namespace UnityEngine
 				// call:Child/Path:Script.Method wires a prefab's button to a script's method.
 				string[] p = s.Substring(5).Split(':');
 				string[] m = p[1].Split('.');
-				GameObject t = p[0].Length == 0 ? root : root.transform.Find(p[0].Replace('_', ' ')).gameObject;
+				GameObject t = p[0].Length == 0 ? root : root.transform.Find(Name(p[0])).gameObject;
 				Events.UnityEvent ev = (Events.UnityEvent)Activator.CreateInstance(type);
 				ev.persistent.Add(new KeyValuePair<Object, string>(t.GetComponent(FindType(m[0])), m[1]));
 				return ev;
 			}
 			if (s.StartsWith("ref:"))
 			{
-				GameObject o = s == "ref:" ? root : root.transform.Find(s.Substring(4).Replace('_', ' ')).gameObject;
+				GameObject o = s == "ref:" ? root : root.transform.Find(Name(s.Substring(4))).gameObject;
 				return type == typeof(GameObject) ? (object)o : type == typeof(Transform) ? o.transform : o.GetComponent(type);
 			}
 			if (type == typeof(string)) return s;

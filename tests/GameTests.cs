@@ -56,7 +56,8 @@ public class ResourceTests
 	public void EveryPrefabLoadsAndItsScriptsRunInALevel()
 	{
 		StartTests.GameScene();
-		foreach (string file in System.IO.Directory.GetFiles(Resources.Root, "*.prefab", System.IO.SearchOption.AllDirectories))
+		// The rocket's flight hides the hero, so its prefabs have their own test.
+		foreach (string file in System.IO.Directory.GetFiles(Resources.Root, "*.prefab", System.IO.SearchOption.AllDirectories).Where(f => !f.Contains("Rocket")))
 		{
 			string path = System.IO.Path.GetRelativePath(Resources.Root, file).Replace(".prefab", "");
 			GameObject level = Object.Instantiate(Resources.Load<GameObject>("Prefabs/levelTemplate"));
