@@ -226,6 +226,15 @@ public class LevelElementTests
 		Host.Frames(25);
 		Assert.Empty(Object.FindObjectsOfType<ParticleBehaviour>());
 		Assert.True(spikes.transform.childCount == 0);
+		Assert.Contains(hero.GetComponent<AudioSource>().played, c => c.name == "pics_casse");
+		// On a turned parent the whole group goes.
+		GameObject turned = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Pics"));
+		turned.transform.Rotate(new Vector3(0, 0, 180));
+		Host.Frames(1);
+		hero.SetStar();
+		Host.Touch(hero.gameObject, turned.transform.GetChild(0).gameObject);
+		Host.Frames(1);
+		Assert.False(turned);
 		hero.isStar = false;
 		GameObject more = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Pics"));
 		Host.Frames(1);

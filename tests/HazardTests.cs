@@ -191,5 +191,9 @@ public class HazardTests
 		Assert.Equal(0.05f * 0.5f, Step(), 3);
 		belt.SendMessage("OnCollisionExit2D", new Collision2D(hero.GetComponent<Collider2D>()));
 		Assert.Equal(0.05f, Step(), 3);
+		// Overlapping belts count up to three: three exits after four entries leave none.
+		for (int i = 0; i < 4; i++) Host.Collide(hero.gameObject, belt);
+		for (int i = 0; i < 3; i++) belt.SendMessage("OnCollisionExit2D", new Collision2D(hero.GetComponent<Collider2D>()));
+		Assert.Equal(0.05f, Step(), 3);
 	}
 }
