@@ -532,8 +532,9 @@ public static class Scene
 		(sound.muteButton, sound.unmuteButton) = (mute, unmute);
 		GameObject badge = Obj("FBBadge", content, null, false);
 		content.AddComponent<FBNotif>().FBpopup = badge;
-		badge.AddComponent<Button>().onClick.AddListener(badge.AddComponent<Desactivation>().Desactivate);
-		badge.GetComponent<Desactivation>().obj = badge;
+		Desactivation hideBadge = badge.AddComponent<Desactivation>();
+		hideBadge.obj = badge;
+		badge.AddComponent<Button>().onClick.AddListener(hideBadge.Desactivate);
 		PanelHandling credits = Panel("CreditsPanel", content, false);
 		GameObject creditsButton = Obj("Credits", content);
 		creditsButton.AddComponent<Button>();
@@ -552,9 +553,9 @@ public static class Scene
 		Obj("ShareText", share, null, false);
 		Obj("ShareImage", share, null, false);
 		backButton.onClick.AddListener(shareScript.BackButton);
-		GameObject sound2 = Obj("GameOverSound", gameOver);
-		sound2.AddComponent<AudioSource>();
-		sound2.AddComponent<Play_sound_delayed>();
+		GameObject gameOverSound = Obj("GameOverSound", gameOver);
+		gameOverSound.AddComponent<AudioSource>();
+		gameOverSound.AddComponent<Play_sound_delayed>();
 
 		GameObject ranking = Obj("Ranking", menu);
 		ranking.AddComponent<Button>().onClick.AddListener(ranking.AddComponent<RankingButton>().Call);

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Ui;
 using Object = UnityEngine.Object;
 
 // The character selection carousel, buying and choosing a character, and the elevator.
@@ -11,7 +12,7 @@ public class CharacterTests
 {
 	static CharacterSelector_2D_Crossy Open(Action save = null)
 	{
-		DeathTests.GameSceneWith(save ?? (() => { }));
+		StartTests.GameSceneWith(save ?? (() => { }));
 		GameObject.Find("CharacterSelect").GetComponent<Button>().onClick.Invoke();
 		Host.Frames(60);
 		return Object.FindObjectOfType<CharacterSelector_2D_Crossy>();
@@ -19,9 +20,7 @@ public class CharacterTests
 
 	static Text Label(string name) { return GameObject.Find(name).GetComponent<Text>(); }
 
-	static void Yes() { Host.Frames(2); Host.Notifications.notifQueue.Peek().GetComponent<NotifQuestionBehaviour>().yesButton.onClick.Invoke(); Host.Frames(2); }
 
-	static string Shown() { return string.Join(" ", Host.Notifications.notifQueue.Peek().GetComponentsInChildren<Text>().Select(t => t.text)); }
 
 	[Fact]
 	public void TheButtonTogglesTheSelectionPanel()

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Ui;
 using Object = UnityEngine.Object;
 
 // Stars, magnets and flasks from the in-game buttons, the coin shop and the coins in the levels.
@@ -12,7 +13,7 @@ public class ConsumableTests
 	/// <summary>The game scene with hearts and stock saved, after the first tap shows the in-game buttons.</summary>
 	static HeroBehaviour Playing(int stars, int magnets, int flasks, int hearts = 3)
 	{
-		HeroBehaviour hero = DeathTests.GameSceneWith(() =>
+		HeroBehaviour hero = StartTests.GameSceneWith(() =>
 		{
 			PlayerPrefs.SetInt("coeurs", hearts);
 			PlayerPrefs.SetInt("nb_star", stars);
@@ -23,9 +24,7 @@ public class ConsumableTests
 		return hero;
 	}
 
-	static void Press(string path) { GameObject.Find(path).GetComponent<Button>().onClick.Invoke(); }
 
-	static string Shown() { return string.Join(" ", Host.Notifications.notifQueue.Peek().GetComponentsInChildren<Text>().Select(t => t.text)); }
 
 	[Fact]
 	public void AStarIsUsedOnlyWhenOwnedAndNotAlreadyOn()
@@ -107,7 +106,7 @@ public class ConsumableTests
 	[Fact]
 	public void ACoinInTheFirstLevelPaysTheHeroShowsItsTextAndComesToTheMagnet()
 	{
-		HeroBehaviour hero = DeathTests.GameSceneWith(() => { });
+		HeroBehaviour hero = StartTests.GameSceneWith(() => { });
 		CoinBehaviour[] coins = Object.FindObjectsOfType<CoinBehaviour>();
 		Assert.Equal(2, coins.Length);
 		CoinBehaviour far = coins.OrderBy(c => c.transform.position.y).Last();

@@ -9,17 +9,6 @@ using Xunit;
 [Collection("engine")]
 public class DeathTests
 {
-	/// <summary>The game scene on a save changed after the first launch wrote its defaults.</summary>
-	internal static HeroBehaviour GameSceneWith(Action save)
-	{
-		Host.Launch();
-		Engine.Frame();
-		save();
-		Host.PlayIntro();
-		Host.Frames(5);
-		return Host.Hero;
-	}
-
 	static string[] Texts(GameObject popup) { return popup.GetComponentsInChildren<Text>().Select(t => t.text).ToArray(); }
 
 	static void Climb(HeroBehaviour hero, float y)
@@ -65,7 +54,7 @@ public class DeathTests
 	[Fact]
 	public void TheFirstDeathWithHeartsGivesTheSecondTutorialGiftOnce()
 	{
-		HeroBehaviour hero = GameSceneWith(() => PlayerPrefs.SetInt("coeurs", 1));
+		HeroBehaviour hero = StartTests.GameSceneWith(() => PlayerPrefs.SetInt("coeurs", 1));
 		hero.setDead(0);
 		Assert.Equal((3, 2, 1), (PlayerPrefs.GetInt("nb_flask"), PlayerPrefs.GetInt("nb_magnet"), PlayerPrefs.GetInt("nb_star")));
 		Host.Frames(1);
@@ -80,7 +69,7 @@ public class DeathTests
 	[Fact]
 	public void TheReviewPromptWaitsForThePictureAndAYesPaysThreeHundredCoins()
 	{
-		HeroBehaviour hero = GameSceneWith(() =>
+		HeroBehaviour hero = StartTests.GameSceneWith(() =>
 		{
 			PlayerPrefs.SetString("first_review", DateTime.Now.AddMinutes(-1).ToString());
 			PlayerPrefs.SetInt("second_tutorial", 2);
@@ -108,7 +97,7 @@ public class DeathTests
 	[Fact]
 	public void TwoHoursLaterTheShareOnFacebookComesInsteadOfAReview()
 	{
-		HeroBehaviour hero = GameSceneWith(() =>
+		HeroBehaviour hero = StartTests.GameSceneWith(() =>
 		{
 			PlayerPrefs.SetInt("first_rev", 1);
 			PlayerPrefs.SetInt("alternateshare", 1);
@@ -125,7 +114,7 @@ public class DeathTests
 	[Fact]
 	public void TheGameOverPanelOpensHalfASecondAfterDeathAndClosesOnAHeartRetry()
 	{
-		HeroBehaviour hero = GameSceneWith(() => PlayerPrefs.SetInt("coeurs", 2));
+		HeroBehaviour hero = StartTests.GameSceneWith(() => PlayerPrefs.SetInt("coeurs", 2));
 		Host.CloseNotifications();
 		Climb(hero, 30.5f);
 		hero.setCheckpoint();
@@ -157,9 +146,7 @@ public class DeathTests
 	{
 		HeroBehaviour hero = StartTests.GameScene();
 		Climb(hero, 30.5f);
-		hero.setDead(0);
-		Host.CloseNotifications();
-		Host.Frames(40);
+		Ui.GameOver(hero);
 		Assert.NotNull(GameObject.Find("OtherRetry"));
 		hero.Heros_Coins = 499;
 		GameObject.Find("CoinRetry").GetComponent<Button>().onClick.Invoke();
@@ -188,14 +175,12 @@ public class DeathTests
 	[Fact]
 	public void AFullRetryReloadsTheSceneKeepingTheHeroAndRebuildsTheLevels()
 	{
-		HeroBehaviour hero = GameSceneWith(() => PlayerPrefs.SetInt("coeurs", 2));
+		HeroBehaviour hero = StartTests.GameSceneWith(() => PlayerPrefs.SetInt("coeurs", 2));
 		Host.CloseNotifications();
 		Climb(hero, 30.5f);
 		hero.setCheckpoint();
 		hero.Heros_Heart = 0;
-		hero.setDead(0);
-		Host.CloseNotifications();
-		Host.Frames(40);
+		Ui.GameOver(hero);
 		GameObject.Find("Retry").GetComponent<Button>().onClick.Invoke();
 		Host.Frames(2);
 		Assert.True(hero.isDead);
@@ -216,7 +201,7 @@ public class DeathTests
 	[Fact]
 	public void TheHeartsRowFillsOneByOnePopsALostHeartAndFollowsTheSave()
 	{
-		HeroBehaviour hero = GameSceneWith(() => PlayerPrefs.SetInt("coeurs", 3));
+		HeroBehaviour hero = StartTests.GameSceneWith(() => PlayerPrefs.SetInt("coeurs", 3));
 		HeartReceptacleHandling[] row = GameObject.Find("Hearts").GetComponentsInChildren<HeartReceptacleHandling>();
 		Assert.Equal(3, row.Length);
 		Engine.Seconds(0.1f);
@@ -238,9 +223,7 @@ public class DeathTests
 	{
 		HeroBehaviour hero = StartTests.GameScene();
 		Climb(hero, 30.5f);
-		hero.setDead(0);
-		Host.CloseNotifications();
-		Host.Frames(40);
+		Ui.GameOver(hero);
 		RetryPanelBehaviour panel = Object.FindObjectOfType<RetryPanelBehaviour>();
 		Assert.NotNull(GameObject.Find("RetryPanelContent"));
 		panel.playSound = true;

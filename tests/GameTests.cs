@@ -17,6 +17,17 @@ public class StartTests
 		return Host.Hero;
 	}
 
+	/// <summary>The game scene on a save changed after the first launch wrote its defaults.</summary>
+	internal static HeroBehaviour GameSceneWith(System.Action save)
+	{
+		Host.Launch();
+		Engine.Frame();
+		save();
+		Host.PlayIntro();
+		Host.Frames(5);
+		return Host.Hero;
+	}
+
 	[Fact]
 	public void TheIntroLoadsTheGameSceneAndATapJumps()
 	{

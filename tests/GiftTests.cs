@@ -16,10 +16,10 @@ public class GiftTests
 	[Fact]
 	public void TheBoxWaitsWithItsCountdownThenShowsItself()
 	{
-		DeathTests.GameSceneWith(() => PlayerPrefs.SetString("timegoal", Goal(DateTime.Now.AddMinutes(90).AddSeconds(5))));
+		StartTests.GameSceneWith(() => PlayerPrefs.SetString("timegoal", Goal(DateTime.Now.AddMinutes(90).AddSeconds(5))));
 		Assert.Null(GameObject.Find("GiftBoxShownContent"));
 		Assert.Equal("01:30:0", GameObject.Find("Countdown").GetComponent<Text>().text.Substring(0, 7));
-		DeathTests.GameSceneWith(() => PlayerPrefs.SetString("timegoal", Goal(DateTime.Now.AddSeconds(-1))));
+		StartTests.GameSceneWith(() => PlayerPrefs.SetString("timegoal", Goal(DateTime.Now.AddSeconds(-1))));
 		Assert.NotNull(GameObject.Find("GiftBoxShownContent"));
 		Assert.Null(GameObject.Find("Countdown"));
 		Assert.True(GameObject.Find("GiftBoxShownContent").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("BoxAwaitingAnim"));
@@ -28,7 +28,7 @@ public class GiftTests
 	[Fact]
 	public void OpeningTheBoxDrawsARewardGrantsItAndSetsTheNextGift()
 	{
-		HeroBehaviour hero = DeathTests.GameSceneWith(() => { });
+		HeroBehaviour hero = StartTests.GameSceneWith(() => { });
 		GameObject.Find("GiftBoxShownContent").GetComponent<Button>().onClick.Invoke();
 		Host.Frame();
 		GameObject box = GameObject.Find("Box");
@@ -72,7 +72,7 @@ public class GiftTests
 	[Fact]
 	public void TheRewardsFollowTheirLuckAndTheWaitGrowsToSixHours()
 	{
-		HeroBehaviour hero = DeathTests.GameSceneWith(() => PlayerPrefs.SetInt("gifttimecursor", 6));
+		HeroBehaviour hero = StartTests.GameSceneWith(() => PlayerPrefs.SetInt("gifttimecursor", 6));
 		GameObject.Find("GiftBoxShownContent").GetComponent<Button>().onClick.Invoke();
 		Host.Frame();
 		GameObject.Find("BoxScreen").GetComponent<PanelHandling>().switchChildActive();

@@ -4,6 +4,7 @@ using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Ui;
 using Object = UnityEngine.Object;
 
 // Notifications, settings, Facebook invite and share, ranking, the pay menu, the title event and
@@ -11,8 +12,6 @@ using Object = UnityEngine.Object;
 [Collection("engine")]
 public class MenuTests
 {
-	static void Press(string name) { GameObject.Find(name).GetComponent<Button>().onClick.Invoke(); }
-
 	[Fact]
 	public void AQuestionWithoutAnActionIsClassicAndTheBoxCloseButtonShowsTheNext()
 	{
@@ -35,7 +34,7 @@ public class MenuTests
 	[Fact]
 	public void SettingsShowTheFacebookButtonOnceAShareIsAllowedAndMuteSilencesTheGame()
 	{
-		HeroBehaviour hero = DeathTests.GameSceneWith(() => PlayerPrefs.SetString("last_fb_share", DateTime.Now.AddDays(1).ToString()));
+		HeroBehaviour hero = StartTests.GameSceneWith(() => PlayerPrefs.SetString("last_fb_share", DateTime.Now.AddDays(1).ToString()));
 		Press("Settings");
 		Host.Frame();
 		Assert.NotNull(GameObject.Find("SettingsPanelContent"));
@@ -56,7 +55,7 @@ public class MenuTests
 		Assert.Equal(1, hero.gameData.getSoundState());
 
 		// Muted on a later launch, the settings open on unmute; a share allowed shows the button and its badge.
-		DeathTests.GameSceneWith(() => { PlayerPrefs.SetInt("soundState", 0); PlayerPrefs.SetString("last_fb_share", DateTime.Now.AddDays(-1).ToString()); });
+		StartTests.GameSceneWith(() => { PlayerPrefs.SetInt("soundState", 0); PlayerPrefs.SetString("last_fb_share", DateTime.Now.AddDays(-1).ToString()); });
 		Press("Settings");
 		Host.Frame();
 		Assert.NotNull(GameObject.Find("Unmute"));
@@ -91,10 +90,8 @@ public class MenuTests
 	[Fact]
 	public void TheSharePanelShowsItsExtrasAfterTheSecondTutorialAndSharesThePicture()
 	{
-		HeroBehaviour hero = DeathTests.GameSceneWith(() => PlayerPrefs.SetInt("second_tutorial", 2));
-		hero.setDead(0);
-		Host.CloseNotifications();
-		Host.Frames(40);
+		HeroBehaviour hero = StartTests.GameSceneWith(() => PlayerPrefs.SetInt("second_tutorial", 2));
+		Ui.GameOver(hero);
 		ShareBehaviour share = Object.FindObjectOfType<ShareBehaviour>();
 		Assert.True(share.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShareComing"));
 		Assert.Null(GameObject.Find("ShareText"));

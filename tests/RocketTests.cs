@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Ui;
 using Object = UnityEngine.Object;
 
 // The rocket row on the title, its launch and the flight. The tests play the animation events as
@@ -10,13 +11,9 @@ using Object = UnityEngine.Object;
 [Collection("engine")]
 public class RocketTests
 {
-	static string Shown() { return string.Join(" ", Host.Notifications.notifQueue.Peek().GetComponentsInChildren<Text>().Select(t => t.text)); }
-
-	static void Yes() { Host.Frames(2); Host.Notifications.notifQueue.Peek().GetComponent<NotifQuestionBehaviour>().yesButton.onClick.Invoke(); Host.Frames(2); }
-
 	static Rocket_Buttons Row(int highscore, int coins)
 	{
-		DeathTests.GameSceneWith(() => { PlayerPrefs.SetInt("highscore", highscore); PlayerPrefs.SetInt("nb_coins", coins); PlayerPrefs.SetInt("coeurs", 1); });
+		StartTests.GameSceneWith(() => { PlayerPrefs.SetInt("highscore", highscore); PlayerPrefs.SetInt("nb_coins", coins); PlayerPrefs.SetInt("coeurs", 1); });
 		Host.CloseNotifications();
 		return Object.FindObjectOfType<Rocket_Buttons>();
 	}

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
+using static Ui;
 using Object = UnityEngine.Object;
 
 // Store purchases through IAPManager and the store stand-in, which answers unpaid unless the test
@@ -15,14 +16,13 @@ public class StoreTests
 	static HeroBehaviour Shop(int hearts, Action save = null)
 	{
 		typeof(IAPManager).GetField("m_StoreController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-		HeroBehaviour hero = DeathTests.GameSceneWith(() => { PlayerPrefs.SetInt("coeurs", hearts); save?.Invoke(); });
+		HeroBehaviour hero = StartTests.GameSceneWith(() => { PlayerPrefs.SetInt("coeurs", hearts); save?.Invoke(); });
 		Host.CloseNotifications();
 		GameObject.Find("ShopPanel").GetComponent<PanelHandling>().switchChildActive();
 		Host.Frame();
 		return hero;
 	}
 
-	static void Press(string name) { GameObject.Find(name).GetComponent<Button>().onClick.Invoke(); }
 
 	static IAPManager Iap { get { return GameObject.FindGameObjectWithTag("IAP").GetComponent<IAPManager>(); } }
 
@@ -126,9 +126,7 @@ public class StoreTests
 	public void ARewardedVideoPaysFortyCoinsAndWaitsAMinute()
 	{
 		HeroBehaviour hero = Shop(0);
-		hero.setDead(0);
-		Host.CloseNotifications();
-		Host.Frames(40);
+		Ui.GameOver(hero);
 		UnityEngine.Advertisements.Advertisement.ready = false;
 		Press("AdOffer");
 		GameObject noAd = GameObject.Find("NoAd");

@@ -1,0 +1,16 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>What the tests do on screen as a player would: press a button, read the pop-up on top, answer yes, reach the game over.</summary>
+static class Ui
+{
+	public static void Press(string name) { GameObject.Find(name).GetComponent<Button>().onClick.Invoke(); }
+
+	public static string Shown() { return string.Join(" ", Host.Notifications.notifQueue.Peek().GetComponentsInChildren<Text>().Select(t => t.text)); }
+
+	/// <summary>The hero dies, the player closes what pops up, and the game-over panel opens.</summary>
+	public static void GameOver(HeroBehaviour hero) { hero.setDead(0); Host.CloseNotifications(); Host.Frames(40); }
+
+	public static void Yes() { Host.Frames(2); Host.Notifications.notifQueue.Peek().GetComponent<NotifQuestionBehaviour>().yesButton.onClick.Invoke(); Host.Frames(2); }
+}
