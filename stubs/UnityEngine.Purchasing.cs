@@ -1,7 +1,8 @@
 // Stand-in for Unity IAP (namespace UnityEngine.Purchasing): not Unity's code, and no store.
 // Initialize answers at once with the products added; every purchase answers unpaid
 // (OnPurchaseFailed) unless a test's own call to ApproveNextPurchase lets the next one through.
-// Restoring on Apple finds nothing to restore.
+// The store remembers the non-consumables it let through as paid, and restoring on Apple hands
+// each one back through ProcessPurchase.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -90,8 +91,7 @@ namespace UnityEngine.Purchasing
 		static bool approveNext;
 		/// <summary>The purchases asked for, by product id (stand-in only).</summary>
 		public static List<string> requested = new List<string>();
-		/// <summary>The Apple restores asked for (stand-in only).</summary>
-		public static int restores;
+		static List<string> owned = new List<string>();
 
 		/// <summary>Stand-in only, for a test's own call: the next purchase goes through as paid.</summary>
 		public static void ApproveNextPurchase() { approveNext = true; }
@@ -102,7 +102,7 @@ namespace UnityEngine.Purchasing
 			listener.OnInitialized(store, store);
 		}
 
-		internal static void Reset() { approveNext = false; requested.Clear(); restores = 0; }
+		internal static void Reset() { approveNext = false; requested.Clear(); owned.Clear(); }
 
 		class Store : IStoreController, IExtensionProvider, IAppleExtensions
 		{
@@ -113,11 +113,16 @@ namespace UnityEngine.Purchasing
 				requested.Add(product.definition.id);
 				bool paid = approveNext;
 				approveNext = false;
+				if (paid && product.definition.type == ProductType.NonConsumable && !owned.Contains(product.definition.id)) owned.Add(product.definition.id);
 				if (paid) listener.ProcessPurchase(new PurchaseEventArgs(product));
 				else listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 			}
 			public T GetExtension<T>() where T : IStoreExtension { return (T)(object)this; }
-			public void RestoreTransactions(Action<bool> callback) { restores++; callback(true); }
+			public void RestoreTransactions(Action<bool> callback)
+			{
+				foreach (string id in owned.ToList()) listener.ProcessPurchase(new PurchaseEventArgs(products.WithID(id)));
+				callback(true);
+			}
 		}
 	}
 }

@@ -297,6 +297,7 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) { return Find(path); }
+		internal bool IsUnder(Transform t) { return this == t || parentT != null && parentT.IsUnder(t); }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public void Translate(Vector3 v) { position = position + rotation * v; }
@@ -385,8 +386,8 @@ namespace UnityEngine
 			Time.Advance(dt);
 			List<MonoBehaviour> list = Behaviours();
 			foreach (MonoBehaviour m in list)
-				if (!m.started && Runs(m)) { m.started = true; Call(m, "Start", null); }
-			foreach (MonoBehaviour m in list) if (m.started && Runs(m)) Call(m, "FixedUpdate", null);
+				if (!m.started && Runs(m) && !Doomed(m)) { m.started = true; Call(m, "Start", null); }
+			if (Time.timeScale > 0) foreach (MonoBehaviour m in list) if (m.started && Runs(m)) Call(m, "FixedUpdate", null);
 			foreach (MonoBehaviour m in list) if (m.started && Runs(m)) Call(m, "Update", null);
 			RunRoutines(false);
 			foreach (MonoBehaviour m in list) if (m.started && Runs(m)) Call(m, "LateUpdate", null);
@@ -406,6 +407,11 @@ namespace UnityEngine
 		public static void Seconds(float seconds, float dt = 1f / 60f) { float end = Time.realtimeSinceStartup + seconds - dt / 2; while (Time.realtimeSinceStartup < end) Frame(dt); }
 
 		static bool Runs(MonoBehaviour m) { return !m.destroyed && m.enabled && m.awoken && m.go.activeInHierarchy; }
+		/// <summary>Destroyed (it or an object above it) before its first frame, as in Awake: it gets no Start.</summary>
+		static bool Doomed(MonoBehaviour m)
+		{
+			return toDestroy.Any(d => d.Value <= Time.time && (d.Key == m || d.Key is GameObject g && m.transform.IsUnder(g.transform)));
+		}
 		static List<MonoBehaviour> Behaviours()
 		{
 			return objects.Where(g => !g.destroyed && !g.isAsset).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
@@ -464,7 +470,6 @@ namespace UnityEngine
 			Subtree(g, tree);
 			foreach (GameObject o in tree)
 			{
-				if (!o.selfActive) continue;
 				if (!nowActive) StopRoutines(r => r.owner.go == o);
 				foreach (MonoBehaviour m in o.components.OfType<MonoBehaviour>().ToList())
 				{
@@ -477,8 +482,7 @@ namespace UnityEngine
 		static void Subtree(GameObject g, List<GameObject> into)
 		{
 			into.Add(g);
-			if (!g.selfActive) return;
-			foreach (Transform c in g.transform.children.ToList()) Subtree(c.gameObject, into);
+			foreach (Transform c in g.transform.children.ToList()) if (c.gameObject.selfActive) Subtree(c.gameObject, into);
 		}
 
 		internal static void ScheduleDestroy(Object o, float t)

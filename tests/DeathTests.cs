@@ -196,6 +196,14 @@ public class DeathTests
 		Assert.Equal(50f, maker.generatedLevels[1].transform.position.y);
 		Assert.True(hero.gameData);
 		Assert.NotNull(GameObject.Find("MainMenuContent"));
+		Assert.Single(Object.FindObjectsOfType<CheckPointBehaviour>());
+		// A second full retry still leaves one set of levels, the second with its checkpoint.
+		Ui.GameOver(hero);
+		Ui.Press("Retry");
+		Host.Frames(2);
+		GameObject.Find("TitleFilter").GetComponent<Image>().color = Color.white;
+		Host.Frames(3);
+		Assert.Equal((2, 1), (LevelMaker.Instance.generatedLevels.Count, Object.FindObjectsOfType<CheckPointBehaviour>().Length));
 	}
 
 	[Fact]

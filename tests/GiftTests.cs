@@ -67,6 +67,18 @@ public class GiftTests
 		Assert.NotNull(GameObject.Find("GiftBoxShown"));
 		Host.Frame();
 		Assert.NotNull(GameObject.Find("GiftTimeContent"));
+
+		// A second gift in the same session opens and pays. The wait is over: the box keeps the goal it read, so the clock is moved past it.
+		panel.closeAll = false;
+		typeof(GiftBoxBehaviour).GetField("nextGift", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Object.FindObjectOfType<GiftBoxBehaviour>(), DateTime.Now.AddSeconds(-1));
+		Host.Frame();
+		Ui.Press("GiftBoxShownContent");
+		Host.Frame();
+		Ui.Press("Box");
+		Assert.True(box.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("BoxOpen"));
+		box.GetComponent<GiftOpenBehaviour>().animationEnded = true;
+		Host.Frames(3);
+		Assert.Equal(2, PlayerPrefs.GetInt("gifttimecursor"));
 	}
 
 	[Fact]

@@ -109,8 +109,9 @@ public class PlayTests
 		Assert.Equal("3", timer.GetComponent<Text>().text);
 		timer.SendMessage("Change_text");
 		Assert.Equal("2", timer.GetComponent<Text>().text);
+		Vector3 paused = hero.transform.position;
 		Host.Frames(60);
-		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal((0f, paused), (Time.timeScale, hero.transform.position));
 		Host.Frames(31);
 		Assert.Equal(1f, Time.timeScale);
 		timer.SendMessage("Desactivate");

@@ -111,15 +111,28 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void RestoreInitializesTheStoreAndRestoresOnlyOnApplePlatforms()
+	public void RestoreGivesBackOnlyThePaidBundlesAndOnlyOnApplePlatforms()
 	{
 		Shop(1);
-		Press("Restore");
-		Assert.Equal(0, UnityPurchasing.restores);
-		Assert.NotNull(typeof(IAPManager).GetField("m_StoreController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null));
 		Application.platform = RuntimePlatform.IPhonePlayer;
+		Press("Bundle4");
 		Press("Restore");
-		Assert.Equal(1, UnityPurchasing.restores);
+		Assert.Equal(1, PlayerPrefs.GetInt("coeurs"));
+		UnityPurchasing.ApproveNextPurchase();
+		Press("Bundle4");
+		UnityPurchasing.ApproveNextPurchase();
+		Press("CoinPack1");
+		int coins = PlayerPrefs.GetInt("nb_coins");
+		// A new install wipes the save; the store still knows the paid bundle, not the spent coins.
+		PlayerPrefs.SetInt("coeurs", 0);
+		PlayerPrefs.SetInt("nb_coins", 0);
+		Press("Restore");
+		Assert.Equal((5, 0), (PlayerPrefs.GetInt("coeurs"), PlayerPrefs.GetInt("nb_coins")));
+		Assert.True(coins > 0);
+		PlayerPrefs.SetInt("coeurs", 0);
+		Application.platform = RuntimePlatform.Android;
+		Press("Restore");
+		Assert.Equal(0, PlayerPrefs.GetInt("coeurs"));
 	}
 
 	[Fact]
