@@ -283,14 +283,14 @@ public static class Scene
 
 		// The rocket row: the main button and the two others it opens.
 		GameObject row = Obj("RocketRow", layout);
-		Rocket_Buttons rocket = RocketButton<Rocket_Buttons>("RocketButton", row, true, notif);
+		Rocket_Buttons rocket = RocketButton<Rocket_Buttons>("RocketButton", row, true, notif, r => r.selection);
 		rocket.ShopPanel = shop.transform.GetChild(0).gameObject;
 		rocket.CharPanel = infos.Window.transform.GetChild(0).gameObject;
 		rocket.SettPanel = settings.transform.GetChild(0).gameObject;
 		rocket.button_default = Obj("Default", rocket.gameObject, null, false);
 		rocket.speed = 0.05f;
-		Other_Rocket_Buttons second = RocketButton<Other_Rocket_Buttons>("Rocket2", row, false, notif);
-		Other_Rocket_Buttons third = RocketButton<Other_Rocket_Buttons>("Rocket3", row, false, notif);
+		Other_Rocket_Buttons second = RocketButton<Other_Rocket_Buttons>("Rocket2", row, false, notif, r => r.Activate_notif);
+		Other_Rocket_Buttons third = RocketButton<Other_Rocket_Buttons>("Rocket3", row, false, notif, r => r.Activate_notif);
 		GameObject[] buttons = { rocket.gameObject, second.gameObject, third.gameObject };
 		rocket.Buttons = buttons;
 		// The doors close on the launch; their clip ends on Activation_Rocket.Activate_Rocket.
@@ -373,6 +373,14 @@ public static class Scene
 
 		Carousel(charaCanvas, infos, title, shop, layout);
 		Settings(settings, mainMenu.transform.GetChild(0).gameObject, content, layout);
+		Obj("Shop", mainMenu.transform.GetChild(0).gameObject).AddComponent<Button>().onClick.AddListener(shop.switchChildActive);
+		// The settings and the characters close as the shop does, bringing the rocket row back.
+		foreach (var (back, panel) in new[] { ("SettingsBack", settings.transform.GetChild(0).gameObject), ("CharactersBack", block) })
+		{
+			GameObject backButton = Obj(back, panel);
+			backButton.AddComponent<Button>();
+			backButton.AddComponent<BackButton>().Rocket = rocket;
+		}
 		GiftBox(mainMenu.transform.GetChild(0).gameObject, layout);
 	}
 
@@ -444,13 +452,15 @@ public static class Scene
 		GameObject doors = Obj("Doors", cabin);
 		doors.AddComponent<ElevatorDoorHandling>().elevatorNeedle = Obj("Needle", cabin).AddComponent<Image>();
 		PanelHandling got = Panel("GetCharacterPanel", canvas, false);
-		GameObject call = Obj("ElevatorCall", elevatorContent);
+		// The call is the panel's picture: a tap on it reaches the panel's button, and there is
+		// nothing to tap while the panel is hidden.
+		Obj("ElevatorCall", elevator.transform.GetChild(0).gameObject).AddComponent<Image>();
+		GameObject call = elevator.gameObject;
 		call.AddComponent<Button>();
 		call.AddComponent<AudioSource>();
 		HeroGenerate generate = call.AddComponent<HeroGenerate>();
 		generate.lootedCharacter = Obj("Looted", cabin).AddComponent<Image>();
 		(generate.doors, generate.getCharacterScreen) = (doors, got);
-		generate.BackButton = Obj("ElevatorBack", elevatorContent);
 		GameObject gotScreen = Obj("GetCharacterScreen", got.transform.GetChild(0).gameObject);
 		gotScreen.AddComponent<Animator>();
 		gotScreen.AddComponent<AudioSource>();
@@ -458,6 +468,11 @@ public static class Scene
 		(gotten.data, gotten.title, gotten.charaSelect) = (generate, title, selector);
 		gotten.CharacterGet = Obj("Character", gotScreen).AddComponent<Image>();
 		gotten.CharacterName = Label("CharacterName", gotScreen);
+		generate.BackButton = Obj("ElevatorBack", got.transform.GetChild(0).gameObject);
+		Button back = generate.BackButton.AddComponent<Button>();
+		back.onClick.AddListener(got.switchChildActive);
+		back.onClick.AddListener(doors.GetComponent<ElevatorDoorHandling>().CloseDoor);
+		back.onClick.AddListener(gotten.resetAnim);
 		Obj("Take", gotScreen).AddComponent<Button>().onClick.AddListener(gotten.loadCharacter);
 	}
 
@@ -549,9 +564,9 @@ public static class Scene
 		share.AddComponent<Animator>();
 		ShareBehaviour shareScript = share.AddComponent<ShareBehaviour>();
 		shareScript.screen = GameObject.FindGameObjectWithTag("screenshot").GetComponent<SharePicture>();
-		Obj("Share", share).AddComponent<Button>().onClick.AddListener(shareScript.Share);
+		Obj("ShareOpen", share).AddComponent<Button>().onClick.AddListener(shareScript.BackButton);
 		Obj("ShareText", share, null, false);
-		Obj("ShareImage", share, null, false);
+		Obj("Share", share, null, false).AddComponent<Button>().onClick.AddListener(shareScript.Share);
 		backButton.onClick.AddListener(shareScript.BackButton);
 		GameObject gameOverSound = Obj("GameOverSound", gameOver);
 		gameOverSound.AddComponent<AudioSource>();
@@ -573,7 +588,8 @@ public static class Scene
 		b.onClick.AddListener(buy);
 	}
 
-	static T RocketButton<T>(string name, GameObject row, bool active, NotificationHandling notif) where T : MonoBehaviour
+	/// <summary>A rocket of the row; its Click area, shown while it can be pressed, runs press.</summary>
+	static T RocketButton<T>(string name, GameObject row, bool active, NotificationHandling notif, System.Func<T, UnityEngine.Events.UnityAction> press) where T : MonoBehaviour
 	{
 		GameObject g = Obj(name, row, null, active);
 		g.AddComponent<AudioSource>();
@@ -592,7 +608,9 @@ public static class Scene
 		d.notif = notif;
 		d.price_text = texts.childs[0];
 		d.palier_text = texts.childs[1];
-		d.click = Obj("Click", g, null, false);
+		GameObject click = Obj("Click", g, null, false);
+		click.AddComponent<Button>().onClick.AddListener(press(script));
+		d.click = click;
 		return script;
 	}
 }

@@ -140,16 +140,26 @@ public class CharacterTests
 	[Fact]
 	public void TheElevatorSellsARandomCharacterBehindItsDoors()
 	{
-		Open(() => PlayerPrefs.SetInt("nb_coins", 250));
-		Assert.NotNull(GameObject.Find("ElevatorPanelContent"));
-		GameObject.Find("ElevatorCall").GetComponent<Button>().onClick.Invoke();
+		Open(() => PlayerPrefs.SetInt("nb_coins", 150));
+		Assert.Null(GameObject.Find("ElevatorCall"));
+		Open(() => PlayerPrefs.SetInt("nb_coins", 450));
 		HeroGenerate generate = Object.FindObjectOfType<HeroGenerate>();
-		Assert.Equal(50, PlayerPrefs.GetInt("nb_coins"));
-		Assert.Equal(1, PlayerPrefs.GetInt("perso" + generate.getGottenCharaID()));
-		// The doors' clip ends open, and the new character is shown.
-		GameObject.Find("Cabin").GetComponent<Animator>().Play("ElevatorDoorOpened");
-		Host.Frames(2);
-		Assert.Equal(generate.gottenName, Label("CharacterName").text);
-		Assert.Null(GameObject.Find("ElevatorPanelContent"));
+		Animator cabin = GameObject.Find("Cabin").GetComponent<Animator>();
+		foreach (int left in new[] { 250, 50 })
+		{
+			Press("ElevatorCall");
+			Assert.Equal(left, PlayerPrefs.GetInt("nb_coins"));
+			Assert.Equal(1, PlayerPrefs.GetInt("perso" + generate.getGottenCharaID()));
+			Host.Frames(2);
+			// The doors' clip ends open, and the new character is shown.
+			cabin.Play("ElevatorDoorOpened");
+			Host.Frames(2);
+			Assert.Equal(generate.gottenName, Label("CharacterName").text);
+			Press("ElevatorBack");
+			Host.Frames(2);
+			Assert.Null(GameObject.Find("GetCharacterScreen"));
+			Assert.True(cabin.GetCurrentAnimatorStateInfo(0).IsName("ElevatorCloseDoor"));
+		}
+		Assert.Null(GameObject.Find("ElevatorCall"));
 	}
 }

@@ -83,8 +83,9 @@ public class ConsumableTests
 	[Fact]
 	public void TheShopSellsForAnExactBalanceAndRefusesShort()
 	{
-		HeroBehaviour hero = Playing(0, 0, 0);
-		GameObject.Find("ShopPanel").GetComponent<PanelHandling>().switchChildActive();
+		HeroBehaviour hero = StartTests.GameScene();
+		Host.CloseNotifications();
+		Press("Shop");
 		Host.Frame();
 		foreach (var (button, coins, key, stock, message) in new[] { ("BuyFlask", 300, "nb_flask", 3, "Purchase completed!"), ("BuyMagnet", 199, "nb_magnet", 0, "Not enough coins..."), ("BuyStar", 250, "nb_star", 3, "Purchase completed!") })
 		{

@@ -90,23 +90,24 @@ public class MenuTests
 	[Fact]
 	public void TheSharePanelShowsItsExtrasAfterTheSecondTutorialAndSharesThePicture()
 	{
+		// A new player's first game over has no picture: the share stays hidden.
+		Ui.GameOver(StartTests.GameScene());
+		Press("ShareOpen");
+		Assert.Null(GameObject.Find("Share"));
+
 		HeroBehaviour hero = StartTests.GameSceneWith(() => PlayerPrefs.SetInt("second_tutorial", 2));
 		Ui.GameOver(hero);
 		ShareBehaviour share = Object.FindObjectOfType<ShareBehaviour>();
 		Assert.True(share.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShareComing"));
 		Assert.Null(GameObject.Find("ShareText"));
-		share.BackButton();
+		Press("ShareOpen");
 		Assert.NotNull(GameObject.Find("ShareText"));
-		Assert.NotNull(GameObject.Find("ShareImage"));
 		Press("Share");
 		Assert.Contains("POST me/photos 1 field(s)", FB.calls);
 		AudioSource sound = GameObject.Find("GameOverSound").GetComponent<AudioSource>();
 		Assert.Empty(sound.played);
 		Engine.Seconds(1.5f);
 		Assert.Single(sound.played);
-		hero.Retry_heart();
-		share.BackButton();
-		Assert.False(share.transform.Find("ShareText").gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -19,9 +19,9 @@ public class RocketTests
 	}
 
 	/// <summary>Opens the row and lets the three buttons slide out.</summary>
-	static void OpenRow(Rocket_Buttons rocket)
+	static void OpenRow()
 	{
-		rocket.selection();
+		Press("RocketButton/Click");
 		Host.Frames(120);
 	}
 
@@ -30,16 +30,16 @@ public class RocketTests
 	{
 		Rocket_Buttons rocket = Row(250, 0);
 		Assert.Equal("Sprites-Default", rocket.ButtonImage.material.name);
-		OpenRow(rocket);
+		OpenRow();
 		Other_Rocket_Buttons second = GameObject.Find("Rocket2").GetComponent<Other_Rocket_Buttons>();
 		Assert.Equal("Greyscale", second.ButtonImage.material.name);
-		second.Activate_notif();
+		Press("Rocket2/Click");
 		Host.Frames(2);
 		Assert.Equal("Unlock the rocket at 400TH floor", Shown());
 
 		rocket = Row(150, 0);
 		Assert.Equal("Greyscale", rocket.ButtonImage.material.name);
-		rocket.selection();
+		Press("RocketButton/Click");
 		Host.Frames(2);
 		Assert.Equal("Unlock the rocket at 200TH floor", Shown());
 	}
@@ -49,7 +49,18 @@ public class RocketTests
 	{
 		Rocket_Buttons rocket = Row(900, 0);
 		float x = rocket.transform.position.x;
-		OpenRow(rocket);
+		// The shop and the settings hide the row, and their back buttons bring it back.
+		foreach (var (open, back) in new[] { ("Shop", "ShopBack"), ("Settings", "SettingsBack") })
+		{
+			Press(open);
+			Host.Frames(2);
+			Assert.True(rocket.IsHidden());
+			Press(back);
+			Assert.Null(GameObject.Find(back));
+			Host.Frames(2);
+			Assert.Equal(0, rocket.selected);
+		}
+		OpenRow();
 		Assert.True(rocket.transform.position.x > x + 0.7f);
 		Assert.Null(GameObject.Find("MainMenuContent"));
 		Other_Rocket_Buttons second = GameObject.Find("Rocket2").GetComponent<Other_Rocket_Buttons>(), third = GameObject.Find("Rocket3").GetComponent<Other_Rocket_Buttons>();
@@ -58,18 +69,18 @@ public class RocketTests
 		Assert.Equal(1f, third.texts.childs[0].color.a, 1);
 		Assert.Equal(("5000", "800"), (third.price_text.text, third.palier_text.text));
 
-		// The shop hides the row and its back button brings it back.
-		GameObject.Find("ShopPanel").GetComponent<PanelHandling>().switchChildActive();
+		// The characters fold the open row away, and their back button brings it back.
+		Press("CharacterSelect");
 		Host.Frames(60);
 		Assert.True(rocket.IsHidden());
 		Assert.False(third.gameObject.activeSelf);
-		GameObject.Find("ShopBack").GetComponent<Button>().onClick.Invoke();
-		Assert.Null(GameObject.Find("ShopPanelContent"));
+		Press("CharactersBack");
+		Assert.Null(GameObject.Find("CharaSelectBlock"));
 		Host.Frames(2);
 		Assert.Equal(0, rocket.selected);
 
 		// The tap hides it, and a score takes it away.
-		OpenRow(rocket);
+		OpenRow();
 		Host.Tap();
 		Host.Frames(2);
 		Assert.True(rocket.IsHidden());
@@ -81,8 +92,8 @@ public class RocketTests
 	public void ALaunchTakesThePriceAndClosesTheDoorsOrSaysTheCoinsAreShort()
 	{
 		Rocket_Buttons rocket = Row(900, 999);
-		OpenRow(rocket);
-		rocket.selection();
+		OpenRow();
+		Press("RocketButton/Click");
 		Host.Frames(3);
 		Assert.StartsWith("Are you ready to take off", Shown());
 		Yes();
@@ -90,8 +101,7 @@ public class RocketTests
 		Host.CloseNotifications();
 
 		Host.Hero.Heros_Coins = 2600;
-		Other_Rocket_Buttons second = GameObject.Find("Rocket2").GetComponent<Other_Rocket_Buttons>();
-		second.Activate_notif();
+		Press("Rocket2/Click");
 		Assert.True(GameObject.Find("RocketFilter").activeSelf);
 		Host.Frames(2);
 		Assert.Contains("to 400th for 2500 coins?", Shown());
@@ -111,8 +121,8 @@ public class RocketTests
 	{
 		Rocket_Buttons rocket = Row(900, 1000);
 		HeroBehaviour hero = Host.Hero;
-		OpenRow(rocket);
-		rocket.selection();
+		OpenRow();
+		Press("RocketButton/Click");
 		Yes();
 		Object.FindObjectOfType<Activation_Rocket>().Activate_Rocket();
 		Host.Frames(2);

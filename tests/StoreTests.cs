@@ -18,7 +18,7 @@ public class StoreTests
 		typeof(IAPManager).GetField("m_StoreController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		HeroBehaviour hero = StartTests.GameSceneWith(() => { PlayerPrefs.SetInt("coeurs", hearts); save?.Invoke(); });
 		Host.CloseNotifications();
-		GameObject.Find("ShopPanel").GetComponent<PanelHandling>().switchChildActive();
+		Ui.Press("Shop");
 		Host.Frame();
 		return hero;
 	}

@@ -5,7 +5,8 @@ using UnityEngine.UI;
 /// <summary>What the tests do on screen as a player would: press a button, read the pop-up on top, answer yes, reach the game over.</summary>
 static class Ui
 {
-	public static void Press(string name) { GameObject.Find(name).GetComponent<Button>().onClick.Invoke(); }
+	/// <summary>A tap on what is shown under this name reaches the nearest button at or above it, as Unity's events do.</summary>
+	public static void Press(string name) { GameObject.Find(name).GetComponentInParent<Button>().onClick.Invoke(); }
 
 	public static string Shown() { return string.Join(" ", Host.Notifications.notifQueue.Peek().GetComponentsInChildren<Text>().Select(t => t.text)); }
 
