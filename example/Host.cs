@@ -53,6 +53,7 @@ public static class Host
 	/// <summary>One frame of the game, then the hero's physics.</summary>
 	public static void Frame()
 	{
+		float x = Hero == null ? 0 : Hero.transform.position.x;
 		Engine.Frame();
 		// A dropped star's clip rolls it its way.
 		foreach (StarBehaviour star in Object.FindObjectsOfType<StarBehaviour>())
@@ -61,6 +62,14 @@ public static class Host
 		if (hero == null) return;
 		Rigidbody2D body = hero.GetComponent<Rigidbody2D>();
 		Transform t = hero.transform;
+		// A solid hero running into a side bumper of its floor meets it.
+		foreach (PinkBumperBehaviour bumper in Object.FindObjectsOfType<PinkBumperBehaviour>())
+		{
+			Vector3 at = bumper.transform.position;
+			float half = Mathf.Abs(bumper.GetComponent<BoxCollider2D>().size.y * bumper.transform.lossyScale.y) / 2;
+			if (hero.GetComponent<BoxCollider2D>().enabled && Mathf.Abs(t.position.y - at.y) <= half && (x - at.x) * (t.position.x - at.x) <= 0 && x != at.x)
+				Collide(hero.gameObject, bumper.gameObject);
+		}
 		float floor = Mathf.FloorToInt(t.position.y - 0.5f + 0.001f) + 0.5f;
 		if (body.isKinematic || Time.deltaTime == 0 || (body.velocity.y == 0 && Mathf.Abs(t.position.y - floor) < 0.001f)) return;
 		float before = t.position.y;
@@ -87,6 +96,20 @@ public static class Host
 	{
 		Tap();
 		Frames(40);
+	}
+
+	/// <summary>Climbs floor by floor, closing the pop-ups, up to the floor of the first warp above the hero.</summary>
+	public static GameObject ClimbToWarp()
+	{
+		HeroBehaviour hero = Hero;
+		WarpZoneBehaviour warp = null;
+		for (int floor = 0; floor < 700 && (warp == null || hero.transform.position.y < warp.transform.position.y); floor++)
+		{
+			JumpOneFloor();
+			CloseNotifications();
+			warp = warp ?? Object.FindObjectsOfType<WarpZoneBehaviour>().Where(w => w.transform.position.y > hero.transform.position.y).OrderBy(w => w.transform.position.y).FirstOrDefault();
+		}
+		return warp.gameObject;
 	}
 
 	/// <summary>Closes the pop-ups on screen as a player would: their close button, or a tap on the gift.</summary>

@@ -57,7 +57,7 @@ public static class Scene
 		Image filterImage = filter.AddComponent<Image>();
 		filterImage.color = new Color(0, 0, 0, 0);
 		filter.AddComponent<Animator>();
-		Label("TitleText", filter, "Upper Floor").gameObject.SetActive(false);
+		Label("TitleText", filter, "Title").gameObject.SetActive(false);
 		FilterBehaviour fb = filter.AddComponent<FilterBehaviour>();
 		fb.filter = filterImage;
 		fb.title = Obj("Title", canvas);

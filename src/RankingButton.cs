@@ -18,6 +18,6 @@ public class RankingButton : MonoBehaviour
 	public void Call()
 	{
 		// Opens the Google Play Games leaderboard with this id string.
-		PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_LEADERBOARD_ID");
+		PlayGamesPlatform.Instance.ShowLeaderboardUI("LEADERBOARD_ID_PLACEHOLDER");
 	}
 }

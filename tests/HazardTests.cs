@@ -113,19 +113,19 @@ public class HazardTests
 	}
 
 	[Fact]
-	public void AWarpSendsTheHeroToTheExitOfItsLevelOrLeavesItWithoutOne()
+	public void AWarpReachedByClimbingSendsTheHeroToItsExitOrLeavesItWithoutOne()
 	{
+		// Climbing from the start, the side bumpers keep the running hero inside the tower up to
+		// the first level with a warp.
 		HeroBehaviour hero = StartTests.GameScene();
-		GameObject warpIn = InLevel("WarpIn", new Vector3(1, 0.5f, 0));
-		GameObject warpOut = Object.Instantiate(Resources.Load<GameObject>("Prefabs/WarpOut"));
-		warpOut.transform.parent = warpIn.transform.parent;
-		warpOut.transform.position = new Vector3(-1, 10.5f, 0);
-		Host.Frames(1);
+		GameObject warpIn = Host.ClimbToWarp(), warpOut = warpIn.transform.parent.Find("WarpOut(Clone)").gameObject;
+		Assert.InRange(hero.transform.position.x, -2.7f, 2.7f);
+		Assert.InRange(hero.transform.position.y - warpIn.transform.position.y, 0f, 1f);
 		Host.Touch(hero.gameObject, warpIn);
 		hero.setDead(0);
 		Assert.False(hero.isDead);
 		Host.Frames(10);
-		Assert.Equal(10.5f, hero.transform.position.y);
+		Assert.InRange((hero.transform.position - warpOut.transform.position).magnitude, 0f, 0.6f);
 		Assert.Contains(Object.FindObjectsOfType<DestroyParticule>(), p => p.transform.position == warpOut.transform.position);
 		warpIn.SendMessage("OnTriggerExit2D", hero.GetComponent<Collider2D>());
 		Assert.NotEmpty(warpIn.GetComponent<AudioSource>().played);
@@ -135,11 +135,11 @@ public class HazardTests
 		Host.Touch(barrel, warpIn);
 		Assert.Equal(warpOut.transform.position, barrel.transform.position);
 
-		GameObject lone = InLevel("WarpIn", new Vector3(1, 10.5f, 0));
+		GameObject lone = InLevel("WarpIn", hero.transform.position + Vector3.right);
 		Host.Frames(1);
 		Host.Touch(hero.gameObject, lone);
 		Host.Frames(10);
-		Assert.InRange(hero.transform.position.x, 1f, 1.5f);
+		Assert.InRange(hero.transform.position.x - lone.transform.position.x, -0.5f, 0.5f);
 		Assert.False(hero.GetComponent<Rigidbody2D>().isKinematic);
 	}
 

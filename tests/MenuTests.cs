@@ -113,9 +113,16 @@ public class MenuTests
 	[Fact]
 	public void RankingOpensTheLeaderboardAndThePayMenuAnswersUnpaid()
 	{
-		StartTests.GameScene();
+		// A first best is reported; back on the menu, Ranking opens the board it went to.
+		HeroBehaviour hero = StartTests.GameScene();
+		Host.JumpOneFloor();
+		Ui.GameOver(hero);
+		Press("Retry");
+		Host.Frames(2);
+		GameObject.Find("TitleFilter").GetComponent<Image>().color = Color.white;
+		Host.Frames(3);
 		Press("Ranking");
-		Assert.Equal("YOUR_LEADERBOARD_ID", GooglePlayGames.PlayGamesPlatform.Instance.shownLeaderboard);
+		Assert.Equal(Social.reported.Keys.Single(), GooglePlayGames.PlayGamesPlatform.Instance.shownLeaderboard);
 		GUILayout.Type("coins_pack");
 		GUILayout.Press("Call Pay");
 		Host.Frame();

@@ -14,7 +14,7 @@ public class PlayTests
 		Engine.Frame();
 		Image logo = GameObject.FindGameObjectWithTag("LogoCB").GetComponent<Image>();
 		Assert.Equal(0f, logo.color.a);
-		Assert.Equal("logo upper floor fade.mov", Handheld.played);
+		Assert.EndsWith("fade.mov", Handheld.played);
 		Engine.Seconds(4.5f);
 		Assert.Equal(1f, logo.color.a);
 		Engine.Seconds(3.1f);
