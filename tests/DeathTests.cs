@@ -199,10 +199,7 @@ public class DeathTests
 		Assert.Single(Object.FindObjectsOfType<CheckPointBehaviour>());
 		// A second full retry still leaves one set of levels, the second with its checkpoint.
 		Ui.GameOver(hero);
-		Ui.Press("Retry");
-		Host.Frames(2);
-		GameObject.Find("TitleFilter").GetComponent<Image>().color = Color.white;
-		Host.Frames(3);
+		Ui.FullRetry();
 		Assert.Equal((2, 1), (LevelMaker.Instance.generatedLevels.Count, Object.FindObjectsOfType<CheckPointBehaviour>().Length));
 	}
 

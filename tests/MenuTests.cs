@@ -117,10 +117,7 @@ public class MenuTests
 		HeroBehaviour hero = StartTests.GameScene();
 		Host.JumpOneFloor();
 		Ui.GameOver(hero);
-		Press("Retry");
-		Host.Frames(2);
-		GameObject.Find("TitleFilter").GetComponent<Image>().color = Color.white;
-		Host.Frames(3);
+		FullRetry();
 		Press("Ranking");
 		Assert.Equal(Social.reported.Keys.Single(), GooglePlayGames.PlayGamesPlatform.Instance.shownLeaderboard);
 		GUILayout.Type("coins_pack");

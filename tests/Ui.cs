@@ -13,5 +13,14 @@ static class Ui
 	/// <summary>The hero dies, the player closes what pops up, and the game-over panel opens.</summary>
 	public static void GameOver(HeroBehaviour hero) { hero.setDead(0); Host.CloseNotifications(); Host.Frames(40); }
 
+	/// <summary>The game over's Retry, then the filter's clip turns it opaque and the scene reloads.</summary>
+	public static void FullRetry()
+	{
+		Press("Retry");
+		Host.Frames(2);
+		GameObject.Find("TitleFilter").GetComponent<Image>().color = Color.white;
+		Host.Frames(3);
+	}
+
 	public static void Yes() { Host.Frames(2); Host.Notifications.notifQueue.Peek().GetComponent<NotifQuestionBehaviour>().yesButton.onClick.Invoke(); Host.Frames(2); }
 }
