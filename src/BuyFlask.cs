@@ -73,6 +73,7 @@ public class BuyFlask : MonoBehaviour
             // Coins are deducted before the flasks are granted; nothing is granted when the
             // balance is short.
             hero.Heros_Coins -= price;
+            PlayerPrefs.SetInt("nb_coins", hero.Heros_Coins);
             hero.BuyFlask(quantity);
 
             TextElemPrefab = Resources.Load("Prefabs/GUI/TextElem") as GameObject;

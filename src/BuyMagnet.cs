@@ -70,6 +70,7 @@ public class BuyMagnet : MonoBehaviour
             // Coins are deducted before the magnets are granted; nothing is granted when the
             // balance is short.
             hero.Heros_Coins -= price;
+            PlayerPrefs.SetInt("nb_coins", hero.Heros_Coins);
             hero.BuyMagnet(quantity);
 
             TextElemPrefab = Resources.Load("Prefabs/GUI/TextElem") as GameObject;

@@ -63,6 +63,7 @@ public class BuyStar : MonoBehaviour {
 			// The coins are taken before the stars are granted; both happen only when the balance
 			// covers the price.
 			hero.Heros_Coins -= price;
+			PlayerPrefs.SetInt ("nb_coins", hero.Heros_Coins);
 			hero.BuyStar (quantity);
 
 			GameObject txt = (GameObject)Resources.Load ("Prefabs/GUI/TextElem");

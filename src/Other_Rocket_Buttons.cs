@@ -185,6 +185,7 @@ public class Other_Rocket_Buttons : MonoBehaviour {
         else
         {
             hero.Heros_Coins -= price[(value - 1)];
+            PlayerPrefs.SetInt("nb_coins", hero.Heros_Coins);
             // Sets the floor the hero starts from once the launch sequence resets the level.
             hero.score_to_reach = palier[(value - 1)];
             script.change_sprite(value);

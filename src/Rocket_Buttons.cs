@@ -212,6 +212,7 @@ public class Rocket_Buttons : MonoBehaviour {
         else
         {
             hero.Heros_Coins -= price;
+            PlayerPrefs.SetInt("nb_coins", hero.Heros_Coins);
             hero.score_to_reach = palier;
             script.change_sprite(value);
             generator.value = value;

@@ -87,9 +87,9 @@ public class ConsumableTests
 		Host.CloseNotifications();
 		Press("Shop");
 		Host.Frame();
-		foreach (var (button, coins, key, stock, message) in new[] { ("BuyFlask", 300, "nb_flask", 3, "Purchase completed!"), ("BuyMagnet", 199, "nb_magnet", 0, "Not enough coins..."), ("BuyStar", 250, "nb_star", 3, "Purchase completed!") })
+		foreach (var (button, coins, key, stock, message) in new[] { ("BuyFlask", 300, "nb_flask", 3, "Purchase completed!"), ("BuyMagnet", 199, "nb_magnet", 0, "Not enough coins..."), ("BuyMagnet", 200, "nb_magnet", 3, "Purchase completed!"), ("BuyStar", 250, "nb_star", 3, "Purchase completed!") })
 		{
-			hero.Heros_Coins = coins;
+			PlayerPrefs.SetInt("nb_coins", hero.Heros_Coins = coins);
 			Press(button);
 			Host.Frames(2);
 			Assert.Contains("coins?", Shown());
@@ -97,7 +97,8 @@ public class ConsumableTests
 			Host.Frames(2);
 			Assert.StartsWith(message, Shown());
 			Assert.Equal(stock, PlayerPrefs.GetInt(key));
-			Assert.Equal(stock == 0 ? coins : 0, hero.Heros_Coins);
+			int left = stock == 0 ? coins : 0;
+			Assert.Equal((left, left), (hero.Heros_Coins, PlayerPrefs.GetInt("nb_coins")));
 			Host.CloseNotifications();
 		}
 		Assert.Equal(3, PlayerPrefs.GetInt("nb_star"));

@@ -106,7 +106,7 @@ public class RocketTests
 		Host.Frames(2);
 		Assert.Contains("to 400th for 2500 coins?", Shown());
 		Yes();
-		Assert.Equal((100, 400, 1), (Host.Hero.Heros_Coins, Host.Hero.score_to_reach, LevelMaker.Instance.value));
+		Assert.Equal((100, 100, 400, 1), (Host.Hero.Heros_Coins, PlayerPrefs.GetInt("nb_coins"), Host.Hero.score_to_reach, LevelMaker.Instance.value));
 		Assert.True(GameObject.Find("RocketDoors").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Doors"));
 		Assert.Equal("porte1_g", GameObject.Find("DoorLeft").GetComponent<SpriteRenderer>().sprite.name);
 		Assert.Null(GameObject.Find("RocketButton"));
@@ -124,6 +124,7 @@ public class RocketTests
 		OpenRow();
 		Press("RocketButton/Click");
 		Yes();
+		Assert.Equal((0, 0), (hero.Heros_Coins, PlayerPrefs.GetInt("nb_coins")));
 		Object.FindObjectOfType<Activation_Rocket>().Activate_Rocket();
 		Host.Frames(2);
 		Set_Rocket_Mode mode = Object.FindObjectOfType<Set_Rocket_Mode>();
