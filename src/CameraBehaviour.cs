@@ -25,9 +25,10 @@ public class CameraBehaviour : MonoBehaviour {
 	private void FixedUpdate(){
 		if (goRetry && character != null) {
 			t.position = Vector3.Lerp(t.position, new Vector3 (0, character.transform.position.y + 1, -10), 0.25f);
-			// The glide ends once the camera is at or below the hero plus one unit. PlayerSetY is
-			// then reset so normal follow starts from the hero's new height.
-			if (t.position.y <= character.transform.position.y + 1)
+			// The glide ends once the camera is at or below the hero plus one unit, or as near as
+			// the lerp gets to it. PlayerSetY is then reset so normal follow starts from the hero's
+			// new height.
+			if (t.position.y <= character.transform.position.y + 1 || Mathf.Approximately (t.position.y, character.transform.position.y + 1))
 			{
 				goRetry = false;
 				PlayerSetY = character.transform.position.y;

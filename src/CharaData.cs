@@ -22,6 +22,7 @@ public class CharaData : MonoBehaviour {
 		tex = new Texture2D (473, 512);
 		tex.SetPixels (0, 0, 473, 512, arrColor);
 		tex.Apply ();
+		sprite = Sprite.Create (tex, new Rect (0f, 0f, 473f, 512f), new Vector2 (0.5f, 0.5f));
 	}
 
 	Color ApplyGrayshade(Color pix)

@@ -11,8 +11,8 @@ public class ElevatorDoorHandling : MonoBehaviour {
 	void Start () {
 		anim = transform.parent.gameObject.GetComponent<Animator>();
 		doorOpen = false;
-		// rotation.z is a quaternion component, not an angle in degrees.
-		elevatorNeedleRotation = (int)this.elevatorNeedle.rectTransform.rotation.z;
+		// The needle's angle in degrees.
+		elevatorNeedleRotation = (int)this.elevatorNeedle.rectTransform.rotation.eulerAngles.z;
 	}
 	
 	// Update is called once per frame

@@ -39,15 +39,17 @@ public class HeartGUIHandling : MonoBehaviour
             initFinished = true;
         if (initFinished)
         {
-            // A change to the saved heart count rebuilds the whole row.
+            // A change to the saved heart count rebuilds the whole row, in place of the old one.
             if (PlayerPrefs.GetInt("coeurs") != maxHeart)
             {
                 initFinished = false;
+                foreach (HeartReceptacleHandling heart in HeartList)
+                    Destroy(heart.gameObject);
                 initHeart();
             }
             else if (HeartCount > hero.Heros_Heart)
             {
-                HeartList[hero.Heros_Heart].PopHeart();
+                HeartList[HeartCount - 1].PopHeart();
                 --HeartCount;
             }
         }

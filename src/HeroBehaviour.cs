@@ -629,6 +629,10 @@ public class HeroBehaviour : MonoBehaviour {
                                 PlayerPrefs.SetString("last_fb_notif", DateTime.Now.AddHours(2).ToString());
                                 StartCoroutine(SendFBShare());
                             }
+                            else
+                            {
+                                StartCoroutine(wait1sec());
+                            }
                         }
                         else
                         {
@@ -963,11 +967,10 @@ public class HeroBehaviour : MonoBehaviour {
 		memoryJump = false;
 
 
-		// Forcing 1 and then calling ChangeDirection leaves direction at -1 and also runs the belt
-		// swap.
+		// Back to the default facing, with the wheel turned to match.
 		if (direction != 1) {
 			direction = 1;
-			ChangeDirection ();
+			GetComponentInChildren<Wheel> ().direction = -direction;
 		}
 
     }
@@ -1028,8 +1031,8 @@ public class HeroBehaviour : MonoBehaviour {
         }
         GetComponentInChildren<SpriteRenderer>().sprite = spriteHeros;
         isStar = false;
-        // Toggling, not setting false, relies on this flag having been set true when Blink began.
-        StarCoroutineStarted = !StarCoroutineStarted;
+        // Cleared, not toggled, so a reset while Blink ran cannot leave it set.
+        StarCoroutineStarted = false;
     }
 
 	Color InvertColor(Color color)

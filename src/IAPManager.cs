@@ -249,7 +249,7 @@ public class IAPManager : MonoBehaviour, IStoreListener {
 	public void RestorePurchases()
 	{
 		Debug.Log ("test");
-		if (!IsInitialized ()) {
+		if (!IsInitialized () && this.initInProgress == false) {
 			InitializePurchasing (string.Empty);
 		}
 		if (!IsInitialized ()) {
@@ -303,6 +303,7 @@ public class IAPManager : MonoBehaviour, IStoreListener {
 		Debug.Log ("OnInitializeFailed InitializationFailureReason:" + error);
 
 		this.initInProgress = false;
+		this.transactionInProgress = false;
 		this.tmpProductId = string.Empty;
 	}
 	//#endregion

@@ -123,7 +123,7 @@ public class LevelMaker : MonoBehaviour {
 		}
 	
 		if (!activeCoroutine && (stage - 1) * 25 <= hero.Heros_Score) {
-			StartCoroutine (createLevel());
+			StartCoroutine ("createLevel");
 			activeCoroutine = true;
 		}
 	}
@@ -197,11 +197,12 @@ public class LevelMaker : MonoBehaviour {
 		foreach (string elem in tmpContent) {
 			string[] separe_slash_point = elem.Split(';');
 			GameObject prefab_tmp = (GameObject) Resources.Load ("Prefabs/" + separe_slash_point[0]);
-			// resetAll sets resetLevel to stop a build that is in progress. The half-built level
-			// is still finished and added after this point.
+			// resetAll sets resetLevel to stop a build that is in progress: the half-built level is
+			// dropped, and the build is started by name so that StopCoroutine can stop it here.
 			if (resetLevel) {
 				resetLevel = false;
 				activeCoroutine = false;
+				Destroy (lvlTemplate);
 				StopCoroutine ("createLevel");
 				yield return 0;
 			}

@@ -1,6 +1,7 @@
 // Stand-in for Unity IAP (namespace UnityEngine.Purchasing): not Unity's code, and no store.
 // Initialize answers at once with the products added; every purchase answers unpaid
-// (OnPurchaseFailed) unless a test's own call to ApproveNextPurchase lets the next one through.
+// (OnPurchaseFailed) unless a test's own call to ApproveNextPurchase lets the next one through;
+// a test may turn purchasing off, and then Initialize fails.
 // The store remembers the non-consumables it let through as paid, and restoring on Apple hands
 // each one back through ProcessPurchase.
 using System;
@@ -95,14 +96,17 @@ namespace UnityEngine.Purchasing
 
 		/// <summary>Stand-in only, for a test's own call: the next purchase goes through as paid.</summary>
 		public static void ApproveNextPurchase() { approveNext = true; }
+		/// <summary>Stand-in only, for a test's own call: purchasing is off on this device, so Initialize fails.</summary>
+		public static bool unavailable;
 
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
+			if (unavailable) { listener.OnInitializeFailed(InitializationFailureReason.PurchasingUnavailable); return; }
 			Store store = new Store { listener = listener, products = builder.products };
 			listener.OnInitialized(store, store);
 		}
 
-		internal static void Reset() { approveNext = false; requested.Clear(); owned.Clear(); }
+		internal static void Reset() { approveNext = unavailable = false; requested.Clear(); owned.Clear(); }
 
 		class Store : IStoreController, IExtensionProvider, IAppleExtensions
 		{

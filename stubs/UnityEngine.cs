@@ -687,6 +687,8 @@ namespace UnityEngine
 		public static int Clamp(int v, int a, int b) { return v < a ? a : v > b ? b : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+		/// <summary>Equal but for float rounding: within a millionth of the larger magnitude.</summary>
+		public static bool Approximately(float a, float b) { return Abs(a - b) <= 1e-6f * Max(1f, Max(Abs(a), Abs(b))); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Sign(float f) { return f >= 0 ? 1f : -1f; }

@@ -42,6 +42,18 @@ public class ConsumableTests
 		Engine.Seconds(5.1f);
 		Press("StarButton");
 		Assert.False(hero.isStar);
+		// Dropped out of the camera while a star blinks, then a full retry: the next star still ends.
+		hero.BuyStar(2);
+		Press("StarButton");
+		GameObject.FindGameObjectWithTag("MainCamera").SendMessage("OnTriggerEnter2D", hero.GetComponent<Collider2D>());
+		Host.CloseNotifications();
+		Host.Frames(40);
+		FullRetry();
+		Engine.Seconds(5.1f);
+		Host.JumpOneFloor();
+		Press("StarButton");
+		Engine.Seconds(5.1f);
+		Assert.False(hero.isStar);
 	}
 
 	[Fact]

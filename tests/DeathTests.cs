@@ -201,6 +201,16 @@ public class DeathTests
 		Ui.GameOver(hero);
 		Ui.FullRetry();
 		Assert.Equal((2, 1), (LevelMaker.Instance.generatedLevels.Count, Object.FindObjectsOfType<CheckPointBehaviour>().Length));
+		// Taken up to floor 100, as by a warp, the hero dies while the levels above are still being
+		// built: the full retry drops that build.
+		hero = StartTests.GameSceneWith(() => PlayerPrefs.SetInt("coeurs", 2));
+		Host.CloseNotifications();
+		hero.transform.position = new Vector3(0, 100.5f, 0);
+		Host.Frames(8);
+		Ui.GameOver(hero);
+		Ui.FullRetry();
+		Host.Frames(60);
+		Assert.Equal(new[] { 25f, 50f }, LevelMaker.Instance.generatedLevels.Select(l => l.transform.position.y));
 	}
 
 	[Fact]
@@ -219,7 +229,7 @@ public class DeathTests
 		Assert.False(row[2].isFilled());
 		PlayerPrefs.SetInt("coeurs", 5);
 		Host.Frames(2);
-		Assert.Equal(8, GameObject.Find("Hearts").GetComponentsInChildren<HeartReceptacleHandling>().Length);
+		Assert.Equal(5, GameObject.Find("Hearts").GetComponentsInChildren<HeartReceptacleHandling>().Length);
 		Assert.Equal(5, hero.Heros_Heart);
 	}
 

@@ -31,6 +31,12 @@ public class StoreTests
 	{
 		Shop(3);
 		Assert.Null(GameObject.Find("Bundle1"));
+		// With purchasing off the store fails to start, and the lock lets the next buy through.
+		UnityPurchasing.unavailable = true;
+		Press("Bundle2");
+		Engine.Seconds(0.6f);
+		Assert.Null(GameObject.Find("LockPanelContent"));
+		UnityPurchasing.unavailable = false;
 		Press("Bundle2");
 		Assert.Equal(new[] { "Heart2" }, UnityPurchasing.requested);
 		Assert.False(Iap.getPurchaseState());
