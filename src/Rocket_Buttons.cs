@@ -179,8 +179,7 @@ public class Rocket_Buttons : MonoBehaviour {
     {
         List<NotificationHandling.NotificationElem> text = new List<NotificationHandling.NotificationElem>();
         text.Add(hero.create_box(text, "Unlock the rocket at " + palier + "TH floor", 64, new Vector3(0, 14, 0)));
-        // The floor constant is also passed as the third NotificationCall argument.
-        notif.NotificationCall(text, 700, palier, 0);
+        notif.NotificationCall(text, 700, 200, 0);
     }
 
     public void         selection()
@@ -207,7 +206,7 @@ public class Rocket_Buttons : MonoBehaviour {
         {
             List<NotificationHandling.NotificationElem> text = new List<NotificationHandling.NotificationElem>();
             text.Add(hero.create_box(text, "Not enough coins...\nYou can buy more in the shop!", 64, new Vector3(0, 14, 0)));
-            notif.NotificationCall(text, 700, palier, 0);
+            notif.NotificationCall(text, 700, 200, 0);
         }
         else
         {
@@ -233,7 +232,7 @@ public class Rocket_Buttons : MonoBehaviour {
         {
             List<NotificationHandling.NotificationElem> text = new List<NotificationHandling.NotificationElem>();
             text.Add(hero.create_box(text, text_to_display, 64, new Vector3(0, 14, 0)));
-            gameData.notifCenter.NotificationCall(text, 700, palier, 1, delegate { func(); });
+            gameData.notifCenter.NotificationCall(text, 700, 200, 1, delegate { func(); });
         }
     }
 }
