@@ -175,7 +175,7 @@ public class HeroBehaviour : MonoBehaviour {
         Heros_negImage.SetPixels(0, 0, dimension_x, dimension_y, pixels);
         Heros_negImage.Apply();
 
-        spriteNegHeros = Sprite.Create(Heros_negImage, new Rect(0, 0, 473, 512), new Vector2(0.5f, 0.5f));
+        spriteNegHeros = Sprite.Create(Heros_negImage, new Rect(0, 0, dimension_x, dimension_y), new Vector2(0.5f, 0.5f));
 
         Heros_Sprite = GetComponentInChildren<SpriteRenderer>();
         Heros_Sprite.sprite = spriteHeros;
