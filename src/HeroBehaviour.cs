@@ -450,13 +450,13 @@ public class HeroBehaviour : MonoBehaviour {
 			gameData.SaveCoins (Heros_Coins + CoinStack);
 		}
     }
-    public bool Jump(float i)
+    public bool Jump(float force)
     {
         // Jump refuses while rising. The velocity is zeroed first so the impulse replaces any
-        // horizontal speed. Example: i = 0.96 gives 14.4 upward.
+        // horizontal speed. Example: force 0.96 gives 14.4 upward.
         if (Rbody.velocity.y <= 0) {
 			Rbody.velocity = new Vector2 (0, 0);
-			Rbody.velocity = Rbody.velocity + new Vector2 (0, i * 15);
+			Rbody.velocity = Rbody.velocity + new Vector2 (0, force * 15);
 			LastJump = Time.time;
 			return true;
 		} else {
