@@ -145,7 +145,7 @@ public class Other_Rocket_Buttons : MonoBehaviour {
     public void     Activate()
     {
         if (sound == null)
-            this.sound = base.GetComponent<AudioSource>();
+            this.sound = GetComponent<AudioSource>();
         // The delayed play is overridden by the immediate Play that follows.
         this.sound.PlayDelayed(0.04f);
         this.sound.Play();
@@ -158,13 +158,10 @@ public class Other_Rocket_Buttons : MonoBehaviour {
         // Nothing opens while another notification is queued.
         if (active && notif.notifQueue.Count == 0)
         {
-            int palier_ = palier[(value - 1)];
-            int price_ = price[(value - 1)];
-
             Filter.SetActive(true);
             // The confirmation goes through Rocket_Buttons.Display_notif, which also checks that
             // button's own active flag.
-            Button_script.Display_notif("Are you ready to take off\nto " + palier_ + "th for " + price_ + " coins?", Launch_Rocket);
+            Button_script.Display_notif("Are you ready to take off\nto " + palier[(value - 1)] + "th for " + price[(value - 1)] + " coins?", Launch_Rocket);
         }
         else if (!active && notif.notifQueue.Count == 0)
         {
