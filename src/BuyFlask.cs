@@ -37,13 +37,13 @@ public class BuyFlask : MonoBehaviour
 
         List<NotificationHandling.NotificationElem> notifLabels = new List<NotificationHandling.NotificationElem>();
         TextElemPrefab = Resources.Load("Prefabs/GUI/TextElem") as GameObject;
-        TextElemPrefab = (GameObject)MonoBehaviour.Instantiate(TextElemPrefab);
+        TextElemPrefab = MonoBehaviour.Instantiate(TextElemPrefab);
         TextElemPrefab.GetComponent<Text>().text = "Do you want to buy";
         TextElemPrefab.GetComponent<Text>().fontSize = 64;
         TextElemPrefab.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 37.5f, 0);
         notifLabels.Add(new NotificationHandling.NotificationElem(0, TextElemPrefab));
         TextElemPrefab = Resources.Load("Prefabs/GUI/TextElem") as GameObject;
-        TextElemPrefab = (GameObject)MonoBehaviour.Instantiate(TextElemPrefab);
+        TextElemPrefab = MonoBehaviour.Instantiate(TextElemPrefab);
         // Example: quantity 3 and price 50 show "3 flasks for 50 coins?".
         TextElemPrefab.GetComponent<Text>().text = quantity + " flasks for " + price + " coins?";
         TextElemPrefab.GetComponent<Text>().fontSize = 64;
@@ -77,13 +77,13 @@ public class BuyFlask : MonoBehaviour
             hero.BuyFlask(quantity);
 
             TextElemPrefab = Resources.Load("Prefabs/GUI/TextElem") as GameObject;
-            TextElemPrefab = (GameObject)MonoBehaviour.Instantiate(TextElemPrefab);
+            TextElemPrefab = MonoBehaviour.Instantiate(TextElemPrefab);
             TextElemPrefab.GetComponent<Text>().text = "Purchase completed!";
             TextElemPrefab.GetComponent<Text>().fontSize = 64;
             TextElemPrefab.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 37.5f, 0);
             notifLabels.Add(new NotificationHandling.NotificationElem(0, TextElemPrefab));
             TextElemPrefab = Resources.Load("Prefabs/GUI/TextElem") as GameObject;
-            TextElemPrefab = (GameObject)MonoBehaviour.Instantiate(TextElemPrefab);
+            TextElemPrefab = MonoBehaviour.Instantiate(TextElemPrefab);
             TextElemPrefab.GetComponent<Text>().text = "You got " + quantity + " flasks!";
             TextElemPrefab.GetComponent<Text>().fontSize = 64;
             TextElemPrefab.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -12.5f, 0);

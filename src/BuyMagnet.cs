@@ -34,13 +34,13 @@ public class BuyMagnet : MonoBehaviour
 
         List<NotificationHandling.NotificationElem> notifLabels = new List<NotificationHandling.NotificationElem>();
         TextElemPrefab = Resources.Load("Prefabs/GUI/TextElem") as GameObject;
-        TextElemPrefab = (GameObject)MonoBehaviour.Instantiate(TextElemPrefab);
+        TextElemPrefab = MonoBehaviour.Instantiate(TextElemPrefab);
         TextElemPrefab.GetComponent<Text>().text = "Do you want to buy";
         TextElemPrefab.GetComponent<Text>().fontSize = 64;
         TextElemPrefab.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 37.5f, 0);
         notifLabels.Add(new NotificationHandling.NotificationElem(0, TextElemPrefab));
         TextElemPrefab = Resources.Load("Prefabs/GUI/TextElem") as GameObject;
-        TextElemPrefab = (GameObject)MonoBehaviour.Instantiate(TextElemPrefab);
+        TextElemPrefab = MonoBehaviour.Instantiate(TextElemPrefab);
         // Example: quantity 2 and price 100 show "2 magnets for 100 coins?".
         TextElemPrefab.GetComponent<Text>().text = quantity + " magnets for " + price + " coins?";
         TextElemPrefab.GetComponent<Text>().fontSize = 64;
@@ -74,13 +74,13 @@ public class BuyMagnet : MonoBehaviour
             hero.BuyMagnet(quantity);
 
             TextElemPrefab = Resources.Load("Prefabs/GUI/TextElem") as GameObject;
-            TextElemPrefab = (GameObject)MonoBehaviour.Instantiate(TextElemPrefab);
+            TextElemPrefab = MonoBehaviour.Instantiate(TextElemPrefab);
             TextElemPrefab.GetComponent<Text>().text = "Purchase completed!";
             TextElemPrefab.GetComponent<Text>().fontSize = 64;
             TextElemPrefab.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 37.5f, 0);
             notifLabels.Add(new NotificationHandling.NotificationElem(0, TextElemPrefab));
             TextElemPrefab = Resources.Load("Prefabs/GUI/TextElem") as GameObject;
-            TextElemPrefab = (GameObject)MonoBehaviour.Instantiate(TextElemPrefab);
+            TextElemPrefab = MonoBehaviour.Instantiate(TextElemPrefab);
             TextElemPrefab.GetComponent<Text>().text = "You got " + quantity + " magnets!";
             TextElemPrefab.GetComponent<Text>().fontSize = 64;
             TextElemPrefab.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -12.5f, 0);

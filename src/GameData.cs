@@ -233,7 +233,7 @@ public class GameData : MonoBehaviour
 		/*On rajoute un nouveau personnage*/
 		GameObject text;
 		text = Resources.Load ("Prefabs/GUI/TextElem") as GameObject;
-		text = Instantiate(text) as GameObject;
+		text = Instantiate(text);
 		text.GetComponent<Text> ().text = "New Character Available";
 		text.GetComponent<Text>().fontSize = 78;
 		text.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 170, 0);
@@ -242,7 +242,7 @@ public class GameData : MonoBehaviour
 		/*On rajoute l'image*/
 		GameObject back;
 		back = Resources.Load ("Prefabs/GUI/CharaImageElem") as GameObject;
-		back = Instantiate(back) as GameObject;
+		back = Instantiate(back);
 		// The sprite is loaded by the character id, not by slot index.
 		back.transform.FindChild ("hero").GetComponent<Image> ().sprite = Resources.Load<Sprite> ("GFX/Personnages/hero" + scoreUnlockableCharacters [i].id);
 		back.GetComponent<RectTransform> ().anchoredPosition = new Vector3 (0, 30, 0);
@@ -252,7 +252,7 @@ public class GameData : MonoBehaviour
 		/*On rajoute le nom*/
 		GameObject character;
 		character = Resources.Load ("Prefabs/GUI/TextElem") as GameObject;
-		character = Instantiate(character) as GameObject;
+		character = Instantiate(character);
 		character.GetComponent<Text> ().text = name;
 		character.GetComponent<Text>().fontSize = 92;
 		character.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -125, 0);

@@ -54,7 +54,7 @@ public class GameOverAds : MonoBehaviour
 			hero.AddCoins (40);
 			for (var i = 0; i < 30; i++)
 			{
-				GameObject tmpObj = Instantiate(coin) as GameObject;
+				GameObject tmpObj = Instantiate(coin);
 				tmpObj.GetComponent<RectTransform>().SetParent(toAttachTo.transform);
 				tmpObj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 				tmpObj.GetComponent<CoinAnimate>().Initialize(i / 5);

@@ -15,7 +15,7 @@ public class GetGiftAnimation : MonoBehaviour {
 		if (activate) {
 			for (var i = 0; i < 20; i++)
 			{
-				GameObject tmpObj = Instantiate(coin) as GameObject;
+				GameObject tmpObj = Instantiate(coin);
 				tmpObj.transform.parent = this.transform;
 			}}
 	}

@@ -166,7 +166,7 @@ public class GetGiftScreenBehaviour : MonoBehaviour
                 hero.AddCoins(rewardList[cursor].amount);
                 for (int i = 0; i < 20; ++i)
                 {
-                    tmpobj = Instantiate(coprefab) as GameObject;
+                    tmpobj = Instantiate(coprefab);
                     tmpobj.GetComponent<RectTransform>().SetParent(toAttachTo.transform);
                     tmpobj.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
                     // i / 5 is integer division, so the 20 coins start in 4 groups of 5 (values 0

@@ -72,7 +72,7 @@ public class HeartGUIHandling : MonoBehaviour
         Transform tmpTransform;
         for (int i = 0; i < maxHeart; ++i)
         {
-            tmp = (GameObject)Instantiate(cpy);
+            tmp = Instantiate(cpy);
             tmpTransform = tmp.transform;
             tmpTransform.SetParent(parentTransform);
             tmpTransform.position = new Vector3(parentTransform.position.x + 0.52f * i, parentTransform.position.y, parentTransform.position.z);

@@ -404,7 +404,7 @@ public class HeroBehaviour : MonoBehaviour {
             if (t.position.x - direction * 3 > 3f || t.position.x - direction * 3 < -3)
             {
                 LastJump = Time.time;
-                tmp = GameObject.Instantiate(croco) as GameObject;
+                tmp = GameObject.Instantiate(croco);
                 tmp.GetComponentInChildren<CrocopoliceBehaviour>().Initialize(this.gameObject.transform.position, direction);
             }
         }
@@ -413,7 +413,7 @@ public class HeroBehaviour : MonoBehaviour {
     public NotificationHandling.NotificationElem create_box(List<NotificationHandling.NotificationElem> list, string message, int font_size, Vector3 text_pos)
     {
         tmp = Resources.Load("Prefabs/GUI/TextElem") as GameObject;
-        tmp = GameObject.Instantiate(tmp) as GameObject;
+        tmp = GameObject.Instantiate(tmp);
        tmp.GetComponent<Text>().text = message;
        tmp.GetComponent<Text>().fontSize = font_size;
         tmp.GetComponent<RectTransform>().anchoredPosition = text_pos;
@@ -422,7 +422,7 @@ public class HeroBehaviour : MonoBehaviour {
     public NotificationHandling.NotificationElem create_box_image(List<NotificationHandling.NotificationElem> list, Sprite image, Vector3 anchoredPos, Vector3 size)
     {
         tmp = Resources.Load("Prefabs/GUI/ImageElem") as GameObject;
-        tmp = GameObject.Instantiate(tmp) as GameObject;
+        tmp = GameObject.Instantiate(tmp);
         tmp.GetComponent<Image>().sprite = image;
         tmp.GetComponent<RectTransform>().anchoredPosition = anchoredPos;
         tmp.GetComponent<RectTransform>().sizeDelta = size;
@@ -709,12 +709,12 @@ public class HeroBehaviour : MonoBehaviour {
         List<NotificationHandling.NotificationElem> list = new List<NotificationHandling.NotificationElem>();
 
         tmp = Resources.Load("Prefabs/GUI/ShareFBButton") as GameObject;
-        tmp = GameObject.Instantiate(tmp) as GameObject;
+        tmp = GameObject.Instantiate(tmp);
         tmp.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0, 0);
         list.Add(new NotificationHandling.NotificationElem(2, tmp));
 
         tmp = Resources.Load("Prefabs/GUI/CloseButton") as GameObject;
-        tmp = GameObject.Instantiate(tmp) as GameObject;
+        tmp = GameObject.Instantiate(tmp);
         tmp.GetComponent<RectTransform>().anchoredPosition = new Vector3(75f, 12.5f, 0);
         tmp.GetComponent<RectTransform>().sizeDelta = new Vector2(85f, 85f);
 
@@ -756,7 +756,7 @@ public class HeroBehaviour : MonoBehaviour {
             list.Add(create_box(list, "Here's a little gift:", 64, new Vector3(0f, 30f, 0f)));
 
             ob = Resources.Load("Prefabs/GUI/TutoGift") as GameObject;
-            ob = GameObject.Instantiate(ob) as GameObject;
+            ob = GameObject.Instantiate(ob);
             ob.GetComponent<RectTransform>().anchoredPosition = new Vector3(0f, -90f, 0f);
 
             list.Add(new NotificationHandling.NotificationElem(2, ob));
@@ -767,14 +767,14 @@ public class HeroBehaviour : MonoBehaviour {
             list.Add(create_box(list, "You've got a heart receptacle!", 64, new Vector3(0f, 40f, 0f)));
 
             ob = Resources.Load("Prefabs/GUI/TutoReceptacle") as GameObject;
-            ob = GameObject.Instantiate(ob) as GameObject;
+            ob = GameObject.Instantiate(ob);
             ob.GetComponent<Image>().sprite = Resources.Load<Sprite>("GFX/Coeurs/receptacle_512");
             ob.GetComponent<RectTransform>().anchoredPosition = new Vector3(0f, -90f, 0f);
 
             list.Add(new NotificationHandling.NotificationElem(1, ob));
 
             ob = Resources.Load("Prefabs/GUI/TutoFlash") as GameObject;
-            ob = GameObject.Instantiate(ob) as GameObject;
+            ob = GameObject.Instantiate(ob);
             ob.GetComponent<RectTransform>().anchoredPosition = new Vector3(0f, 0f, 0f);
 
             list.Add(new NotificationHandling.NotificationElem(1, ob));

@@ -48,7 +48,7 @@ public class PopBarrel : MonoBehaviour {
         if (spawnBarrel && !activated)
         {      
                 
-            Clone = (GameObject)Instantiate(Barrel);
+            Clone = Instantiate(Barrel);
             Clone.GetComponent<SpriteManager>().changeSprite(hero.world);
             // Spawned 0.1 units ahead in the spawn direction and 0.1 units below the spawner.
             Clone.transform.position = new Vector3(t.position.x + 0.1f * direction, t.position.y - 0.1f, t.position.z);

@@ -265,7 +265,7 @@ public class PrefabGenerator : MonoBehaviour {
 
 		yield return new WaitForSeconds (0.5f);
 		
-		tmp = (GameObject)Instantiate(tmp); // Load Level
+		tmp = Instantiate(tmp); // Load Level
 		yield return tmp;
 		setLevel(tmp);
 		
@@ -321,7 +321,7 @@ public class PrefabGenerator : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("coeurs") == 0) { // Assure que le joueur ne débute jamais par un piège
 			decalage++;
 			tmpInsta = (GameObject)Resources.Load ("Prefabs/Levels/Difficulty1/StZ1");
-			tmpInsta = (GameObject)Instantiate(tmpInsta);
+			tmpInsta = Instantiate(tmpInsta);
 			tmpInsta.transform.position = new Vector3 (0, stage * 25, 0);
 			stage++;
 			DontDestroyOnLoad (tmpInsta);
@@ -330,7 +330,7 @@ public class PrefabGenerator : MonoBehaviour {
 		for (int i = decalage; i < 2; i++) {
 			//Load level
 			tmpInsta = loadLevel(HeroRef.Heros_Score);
-			tmpInsta = (GameObject)Instantiate(tmpInsta); // Load Level
+			tmpInsta = Instantiate(tmpInsta); // Load Level
 			tmpInsta.transform.position = new Vector3 (0, stage*25, 0);
 			// The very first random level gets no checkpoint; later slots do.
 			if (i > 0) {

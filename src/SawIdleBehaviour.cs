@@ -47,16 +47,16 @@ public class SawIdleBehaviour : MonoBehaviour
         // The position is set on the loaded prefab, so every clone starts at the saw.
         obj.transform.position = new Vector3(t.position.x , t.position.y, t.position.z);
 
-        GameObject clone = Instantiate(obj) as GameObject;
+        GameObject clone = Instantiate(obj);
         clone.GetComponent<Rigidbody2D>().AddForce(new Vector3(120f, 480f, 0));
         
-        clone = Instantiate(obj) as GameObject;
+        clone = Instantiate(obj);
         clone.GetComponent<Rigidbody2D>().AddForce(new Vector3(-120f, 480f, 0));
 
-        clone = Instantiate(obj) as GameObject;
+        clone = Instantiate(obj);
         clone.GetComponent<Rigidbody2D>().AddForce(new Vector3(140f, 400f, 0));
 
-        clone = Instantiate(obj) as GameObject;
+        clone = Instantiate(obj);
         clone.GetComponent<Rigidbody2D>().AddForce(new Vector3(-140f, 400f, 0));
         
         // Played through the hero because this object's AudioSource is destroyed along with the

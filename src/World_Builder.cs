@@ -110,7 +110,7 @@ public class LevelMaker : MonoBehaviour {
 
 	void Update () {
 		if (rocket == 1){
-			GameObject modif_rocket = Instantiate(rocket_animation) as GameObject;
+			GameObject modif_rocket = Instantiate(rocket_animation);
 			Set_Rocket_Mode gm = modif_rocket.transform.FindChild("Animation").GetComponent<Set_Rocket_Mode>();
 			gm.doors.change_image(value);
 			rocket = 2;
@@ -136,7 +136,7 @@ public class LevelMaker : MonoBehaviour {
 
 		for (int i = 0; i < 2; i++) {
 			lvlTemplate = (GameObject) Resources.Load("Prefabs/levelTemplate");
-			lvlTemplate = (GameObject) Instantiate(lvlTemplate);
+			lvlTemplate = Instantiate(lvlTemplate);
 			lvlTemplate.transform.position = new Vector3 (0f,0f,0f);
 			LevelContent tmpLvl;
 			// When coeurs is 0, the first level is always StZ1. LoadLevelByName returns null if
@@ -154,7 +154,7 @@ public class LevelMaker : MonoBehaviour {
 				string[] separe_slash_point = elem.Split(';');
 				GameObject prefab_tmp = (GameObject) Resources.Load ("Prefabs/" + separe_slash_point[0]);
 				if (prefab_tmp != null) {
-					GameObject tmp = (GameObject) Instantiate(prefab_tmp);
+					GameObject tmp = Instantiate(prefab_tmp);
 					tmp.GetComponent<SpriteManager>().changeSprite(world);
 					tmp.transform.parent = LevelInstac.transform;
 					
@@ -181,7 +181,7 @@ public class LevelMaker : MonoBehaviour {
 	IEnumerator createLevel() {
 		GameObject lvlTemplate;
 		lvlTemplate = (GameObject) Resources.Load("Prefabs/levelTemplate");
-		lvlTemplate = (GameObject) Instantiate(lvlTemplate);
+		lvlTemplate = Instantiate(lvlTemplate);
 
 		int score = hero.Heros_Score;
 		lvlTemplate.transform.position = new Vector3 (0f,0f,0f);
@@ -207,7 +207,7 @@ public class LevelMaker : MonoBehaviour {
 				yield return 0;
 			}
 			else if (prefab_tmp != null) {
-				GameObject tmp = (GameObject) Instantiate(prefab_tmp);
+				GameObject tmp = Instantiate(prefab_tmp);
 				tmp.GetComponent<SpriteManager>().changeSprite(world);
 				tmp.transform.parent = level_blueprint.transform;
 
