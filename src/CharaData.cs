@@ -28,7 +28,6 @@ public class CharaData : MonoBehaviour {
 	Color ApplyGrayshade(Color pix)
 	{
 		// Alpha is kept, so transparent edges stay transparent in the gray copy.
-		Color clr = new Color (pix.grayscale, pix.grayscale, pix.grayscale, pix.a);
-		return clr;
+		return new Color (pix.grayscale, pix.grayscale, pix.grayscale, pix.a);
 	}
 }

@@ -28,8 +28,7 @@ public class FirstPackBuy : MonoBehaviour {
 	/// </summary>
 	private void Call()
 	{
-		int a = PlayerPrefs.GetInt("coeurs");
-		Debug.Log (a);
+		Debug.Log (PlayerPrefs.GetInt("coeurs"));
 		data.BuyPackManager ("Start");
 	}
 }
