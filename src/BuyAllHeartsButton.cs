@@ -28,16 +28,16 @@ public class BuyAllHeartsButton : MonoBehaviour
         //look for button adapted to the number of hearts the player have and enable/disable it
         if (counter >= 0 && counter < 5)
         {
-            BuyHeartBundleButton bhbsc;
+            BuyHeartBundleButton bundleButton;
 
             //Go through list
             foreach (GameObject obj in buttonList)            
             {
                 //get component
-                bhbsc = obj.GetComponent<BuyHeartBundleButton>();
+                bundleButton = obj.GetComponent<BuyHeartBundleButton>();
 
                 //if the button is the one for the current amount of heart remaining, enable it
-                if (bhbsc.BundleNbOfHearts == counter)
+                if (bundleButton.BundleNbOfHearts == counter)
                 {
                     obj.SetActive(true);                    
                 }

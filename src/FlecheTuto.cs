@@ -7,10 +7,10 @@ public class FlecheTuto : MonoBehaviour {
 	void Update () {
 	}
 
-	int tmp;
+	int enableCount;
 	void Awake()
 	{
-		this.tmp = 0;
+		this.enableCount = 0;
 		// Once first_tuto is 1, the arrow is turned off for good.
 		if (PlayerPrefs.GetInt ("first_tuto") == 1) {
 			this.gameObject.SetActive (false);
@@ -21,9 +21,9 @@ public class FlecheTuto : MonoBehaviour {
 	{
 		// The first OnEnable, which comes right after Awake, is skipped; the arrow animation
 		// replays only on later enables.
-		if (tmp != 0) {
+		if (enableCount != 0) {
 			this.gameObject.GetComponent<Animator>().Play ("AnimFleche");
 		}
-		tmp += 1;
+		enableCount += 1;
 	}
 }
