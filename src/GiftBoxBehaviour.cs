@@ -23,7 +23,7 @@ public class GiftBoxBehaviour : MonoBehaviour
         data = GameObject.FindGameObjectWithTag("DATA").GetComponent<GameData>();
         audioElem = GetComponent<AudioSource>();
         playedOnce = false;
-        giftButton.onClick.AddListener(() => { Call(); }); ;
+        giftButton.onClick.AddListener(() => { Call(); });
 	}
 	
 	// Update is called once per frame

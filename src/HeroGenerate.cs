@@ -21,7 +21,7 @@ public class HeroGenerate : MonoBehaviour
         clicked = false;
         data = GameObject.FindGameObjectWithTag("DATA").GetComponent<GameData>();
         myButton = GetComponent<Button>();
-        myButton.onClick.AddListener(() => { Call(); }); ;
+        myButton.onClick.AddListener(() => { Call(); });
         gottenName = null;
         hero = GameObject.FindGameObjectWithTag("Player").GetComponent<HeroBehaviour>();
         audioElem = GetComponent<AudioSource>();
